@@ -1,0 +1,35 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Boss3Venom : MonsterSimpleBullet
+{
+	/// <summary>
+	/// Overrides the base Start with nothing.
+	/// </summary>
+	public override void Start()
+	{
+	}
+
+	public override void OnTriggerEnter(Collider collider)
+	{
+		if (collider.transform.name == "Player")
+		{
+			GameState.sPlayerRotation.StartCoroutine(GameState.sPlayerRotation.Boss3SkillEffect());
+			Spawner.Destroy(gameObject);
+		}
+	}
+
+	/// <summary>
+	/// Stay also triggers, so venom already overlapping the player still hits. It returns to the
+	/// pool after one hit.
+	/// </summary>
+	public override void OnTriggerStay(Collider collider)
+	{
+		if (collider.transform.name == "Player")
+		{
+			GameState.sPlayerRotation.StartCoroutine(GameState.sPlayerRotation.Boss3SkillEffect());
+			Spawner.Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using System;
+using Boo.Lang;
+using UnityScript.Lang;
+
+
+/// <summary>
+/// Serializable lets Unity save and edit these fields in the inspector.
+/// </summary>
+[Serializable()]
+public class MonsterInfo : System.Object
+{
+	public System.String mName;
+	public Monster mMonsterScript;
+}
