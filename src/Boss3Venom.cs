@@ -5,9 +5,9 @@ using UnityEngine;
 public class Boss3Venom : MonsterSimpleBullet
 {
 	/// <summary>
-	/// Overrides the base Start with nothing.
+	/// Empty: the venom needs nothing set up at Start.
 	/// </summary>
-	public override void Start()
+	public virtual void Start()
 	{
 	}
 
@@ -24,7 +24,7 @@ public class Boss3Venom : MonsterSimpleBullet
 	/// Stay also triggers, so venom already overlapping the player still hits. It returns to the
 	/// pool after one hit.
 	/// </summary>
-	public override void OnTriggerStay(Collider collider)
+	public virtual void OnTriggerStay(Collider collider)
 	{
 		if (collider.transform.name == "Player")
 		{

@@ -17,7 +17,7 @@ public class ContinuousAttackGun : Gun
     }
 
 
-    public override void Update()
+    public virtual void Update()
     {
 
         // Switching weapons ends a beam that is still firing.
@@ -89,7 +89,7 @@ public class ContinuousAttackGun : Gun
     public override void CreateBullet(RaycastHit hitInput) { }
 
     public override void ShowBullet(RaycastHit hit) { }
-    public override void HideBullet() { }
+    public virtual void HideBullet() { }
 
 
     public override void PlayFireHandAnimation()
@@ -105,11 +105,11 @@ public class ContinuousAttackGun : Gun
         (transform.parent).animation.Stop();
     }
 
-    public override void PlayContinuousSound()
+    public virtual void PlayContinuousSound()
     {
     }
 
-    public override void StopContinuousSound()
+    public virtual void StopContinuousSound()
     {
     }
 

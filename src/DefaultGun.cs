@@ -27,7 +27,7 @@ public class DefaultGun : Gun
 		GameState.sSoundPlayer.PlayShortSound(GameState.sSoundPlayer.mDefaultGun, 0.5f);
 	}
 
-	public override void ProcessAHit(RaycastHit hit)
+	public virtual void ProcessAHit(RaycastHit hit)
 	{
 		CreateBullet(hit);
 		ApplyOneHitEffect(hit);

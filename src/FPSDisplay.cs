@@ -9,8 +9,6 @@ public class FPSDisplay : MonoBehaviour
 	int mFPS;
 	public GUITexture mFPSNumTexture;
 	float mLastStartTime;
-	[NonSerialized]
-	static bool mShowFPS = false;
 
 	public FPSDisplay()
 		: base()
@@ -43,7 +41,7 @@ public class FPSDisplay : MonoBehaviour
 				// For example, 58 frames over 1.02 s gives 56. The frame that closes the period is
 				// not counted.
 				mFPS = (int) (mFrames * (1.0f / timeSpan));
-				if (mShowFPS)
+				if (GameState.sShowFPS)
 					GameState.sFPSLabelScript.text = mFPS + string.Empty;
 				mFrames = 0;
 				mLastStartTime = Time.time;

@@ -148,7 +148,7 @@ public class GameState : MonoBehaviour
 	public static HelpShower sHelpShower;
 
 	[System.NonSerialized]
-	public static NewGunShower sGetNewGun;
+	public static CheckCanGetNewGun_New sGetNewGun;
 
 	[System.NonSerialized]
 	public static UrgentAirSurportShower sUrgentAirSupportShower;
@@ -396,7 +396,7 @@ public class GameState : MonoBehaviour
 		sLoadingShower=(LoadingShower)transform.GetComponent(typeof(LoadingShower));
 		sLoadingShower.SetShowLoading();
 
-		sGetNewGun=(NewGunShower)transform.GetComponent(typeof(NewGunShower));
+		sGetNewGun=(CheckCanGetNewGun_New)transform.GetComponent(typeof(CheckCanGetNewGun_New));
 		sGetNewGun.Init();
 
 		sUrgentAirSupportShower=(UrgentAirSurportShower)transform.GetComponent(typeof(UrgentAirSurportShower));
@@ -625,7 +625,7 @@ public class GameState : MonoBehaviour
 
 		sGameIsOver=true;
 
-		((NewGunShower)transform.GetComponent(typeof(NewGunShower))).GetANewGun();
+		((CheckCanGetNewGun_New)transform.GetComponent(typeof(CheckCanGetNewGun_New))).GetANewGun();
 		sCurrentGunScript.EndFiring();
 
 		// Switches back to the default gun unless the current gun's name contains "Gun_2".

@@ -104,18 +104,18 @@ public class GunItemShower : MonoBehaviour
 	
 	//	delegate function
 	//	start
-	CompilerGenerated.et mGunTitleClickFunc;
-	CompilerGenerated.et mArmorTitleClickFunc;
-	CompilerGenerated.et mShopButtonClickFunc;
-	CompilerGenerated.et mFightClickFunc;
+	System.Action mGunTitleClickFunc;
+	System.Action mArmorTitleClickFunc;
+	System.Action mShopButtonClickFunc;
+	System.Action mFightClickFunc;
 	//	end
 	
 	public GunItemShower()
 	{
-		mGunTitleClickFunc = new CompilerGenerated.et(OnGunTitleClick);
-		mArmorTitleClickFunc = new CompilerGenerated.et(OnArmorTitleClick);
-		mShopButtonClickFunc = new CompilerGenerated.et(OnShopButtonClick);
-		mFightClickFunc = new CompilerGenerated.et(OnFightClick);
+		mGunTitleClickFunc = new System.Action(OnGunTitleClick);
+		mArmorTitleClickFunc = new System.Action(OnArmorTitleClick);
+		mShopButtonClickFunc = new System.Action(OnShopButtonClick);
+		mFightClickFunc = new System.Action(OnFightClick);
 	}
 	
 	public void Init()

@@ -69,7 +69,7 @@ public class LighteningGun : ContinuousAttackGun
 	/// <summary>
 	/// Rolled anew on every call, so each check has an independent chance.
 	/// </summary>
-	public override bool ShouldExplode()
+	public virtual bool ShouldExplode()
 	{
 		return UnityEngine.Random.Range(0f, 1f) <= mChanceToExplode;
 	}

@@ -191,6 +191,7 @@ public class Monster : MonoBehaviour {
 	}
 
 	public virtual void SetIsElite(bool isElite){
+		mIsElite = isElite;
 	}
 
 	public virtual void SetAssistance(string assistance) {
@@ -490,6 +491,7 @@ public class Monster : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator DoDamage()	{
+		GameState.sPlayerDamage.ApplyDamage(mAttackDamage, this, mTransform.name, mTransform.position);
 		yield return null;
 	}
 	

@@ -18,7 +18,7 @@ public class MonsterSimpleBullet : SimpleBullet
         base.OnEnable();
     }
 
-    public override void SetDamage(float damage,Monster monsterScript,object monsterName)
+    public virtual void SetDamage(float damage,Monster monsterScript,object monsterName)
     {
         mDamage = damage;
         mMonsterScript = monsterScript;
@@ -45,7 +45,7 @@ public class MonsterSimpleBullet : SimpleBullet
         }
     }
 
-    public override void OnCollisionEnter(Collision collision)
+    public virtual void OnCollisionEnter(Collision collision)
     {
         // Any collider whose name contains "Player" takes the hit.
         if (collision.transform.name.Contains("Player"))

@@ -7,7 +7,7 @@ public class OnGUIController : MonoBehaviour
 	public static LoadingShower sLoadingShower;
 
     [System.NonSerialized]
-    public static NewGunShower sGetANewGun;
+    public static CheckCanGetNewGun_New sGetANewGun;
 
     [System.NonSerialized]
     public static UrgentAirSurportShower  sUrgentAirSupportShower;
@@ -55,7 +55,7 @@ public class OnGUIController : MonoBehaviour
 		// not, the first OnGUI pass fails.
 		sLoadingShower=(LoadingShower)UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(LoadingShower));
 
-		sGetANewGun=(NewGunShower)UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(NewGunShower));
+		sGetANewGun=(CheckCanGetNewGun_New)UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(CheckCanGetNewGun_New));
 
 		sUrgentAirSupportShower=(UrgentAirSurportShower)UnityEngine.GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(UrgentAirSurportShower));
 

@@ -322,6 +322,11 @@ public class RewardCalc : MonoBehaviour {
 	
 	public bool OnClick(Vector2 position, int touchPhase)
 	{
+		if(GameState.sCurrentUI != Constants.CURRENT_UI_REWARD_CALC)
+		{
+			return false;
+		}
+		
 		// Advancing needs a Began and then an Ended touch after the display finished, so a touch
 		// that was already down does not count. Only Began reports the touch as consumed.
 		if(mDisplayFinished)

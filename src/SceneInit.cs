@@ -24,15 +24,16 @@ public class SceneInit : MonoBehaviour
 		(GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(PauseUIShower)) as PauseUIShower).InitForScene();
 		(GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(InputHandler)) as InputHandler).InitForScene();
 		(GameObject.FindGameObjectWithTag("HandContainer").GetComponent(typeof(HandRotation)) as HandRotation).InitForScene();
+		(GameObject.FindGameObjectWithTag("UIRedPoints").GetComponent(typeof(UIRedPoints)) as UIRedPoints).InitForScene();
 		(GameState.sUIPanel.GetComponent(typeof(SmallMapController)) as SmallMapController).InitForScene();
 		(GameState.sUIPanel.transform.FindChild("BombButton").GetComponent(typeof(BombButton)) as BombButton).InitForScene();
+		(GameState.sUIPanel.transform.FindChild("BloodButton").GetComponent(typeof(BloodButton)) as BloodButton).InitForScene();
 		// These overlays start hidden and are shown by gameplay when needed.
 		GameState.sGunTimeProgress.SetActiveRecursively(false);
 		GameState.sUnderAttack.SetActiveRecursively(false);
 		GameState.sAimStarContainerScript.InitForScene();
 		GameState.sBossComing.active = false;
 		GameState.sShootTheBossNow.active = false;
-		(GameObject.FindGameObjectWithTag("UIRedPoints").GetComponent(typeof(UIRedPoints)) as UIRedPoints).InitForScene();
 		// The FPS label is hidden unless sShowFPS is set; it is never re-enabled here.
 		if (!GameState.sShowFPS)
 			GameState.sFPSLabel.SetActiveRecursively(false);

@@ -27,6 +27,7 @@ public class SmallMapController : MonoBehaviour {
 	
 	public virtual void ShowMap()
 	{
+		GameState.sShowSmallMap = 1;
 		mMapStretchButton.SetActiveRecursively(false);
 		mMapUnStretchButton.SetActiveRecursively(true);
 		mMapBG.SetActiveRecursively(true);
@@ -36,6 +37,7 @@ public class SmallMapController : MonoBehaviour {
 	
 	public virtual void HideMap()
 	{
+		GameState.sShowSmallMap = 0;
 		mMapStretchButton.SetActiveRecursively(true);
 		mMapUnStretchButton.SetActiveRecursively(false);
 		mMapBG.SetActiveRecursively(false);

@@ -157,6 +157,8 @@ public class StateSaverLoader : MonoBehaviour
 		PlayerPrefs.SetInt("AdvGunChanceGrade", GameState.sAdvGunChanceGrade);
 		// 小地图。
 		PlayerPrefs.SetInt("ShowSmallMap", GameState.sShowSmallMap);
+		// 最大未解锁枪械索引。
+		PlayerPrefs.SetInt("ShownGunMaxIdx", GameState.sShownGunMaxIdx);
 		// Has show equip gun help.
 		PlayerPrefs.SetInt("HasShowEquipGunHelp", GameState.sHasShowEquipGunHelp);
 		// Has show gun time help.

@@ -191,7 +191,7 @@ public class UrgentAirSurportShower : OnGUIObject
 		
 	}
 	
-   CompilerGenerated.et mUseTenCrystalFunc;
+   System.Action mUseTenCrystalFunc;
    /// <summary>
    /// Deducts ten crystals, resumes time, clears the offer flag, drops one grenade through the
    /// BombButton on sUIPanel, then counts and logs the use with the current level.
@@ -224,7 +224,7 @@ public class UrgentAirSurportShower : OnGUIObject
    
    }
    
-   CompilerGenerated.et mNoFunc;
+   System.Action mNoFunc;
    /// <summary>
    /// Refusal resumes the game and closes the overlay the same way as accepting, without spending
    /// crystals or dropping a bomb.
@@ -252,7 +252,7 @@ public class UrgentAirSurportShower : OnGUIObject
    /// </summary>
    public UrgentAirSurportShower()
    {
-   	mUseTenCrystalFunc = new CompilerGenerated.et(this.OnUseTenCrystal);
-   	mNoFunc = new CompilerGenerated.et(this.OnNo);
+   	mUseTenCrystalFunc = new System.Action(this.OnUseTenCrystal);
+   	mNoFunc = new System.Action(this.OnNo);
    }
 }
