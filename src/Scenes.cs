@@ -355,7 +355,8 @@ public static class Scenes
 		GameObject camera1 = Child(player, "Camera1", 0, 1.6f, 0);
 
 		GameObject mainCamera = Tag(Child(camera1, "MainCamera", 0, 0, 0), "MainCamera");
-		mainCamera.AddComponent<Camera>();
+		// TelescopeEffect zooms from 40 to 20 and back.
+		mainCamera.AddComponent<Camera>().fieldOfView = 40;
 		mainCamera.AddComponent<PlayerWeapons>();
 		Anim(mainCamera, 0.5f, "PuTongQiangCameraShake");
 		Anim(mainCamera, 1f, "FeiDanCameraShake");
