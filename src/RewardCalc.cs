@@ -376,6 +376,9 @@ public class RewardCalc : MonoBehaviour {
 		
 		mCanDrawRewardCalc = true;
 		mCanChangeDelay = true;
+		// Back can close the last screen without the tap that clears these two.
+		mDisplayFinished = false;
+		mLastUpdateTime = 0;
 		mPlayerLeftBlood = GameState.sPlayerDamage.GetPlayerCurrentBlood();
 		mPlayerMaxBlood = GameState.sPlayerDamage.GetPlayerMaxBlood();
 		// Health as 0..100. For example, 60 of 200 gives 30.
