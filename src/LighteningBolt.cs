@@ -1,35 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The lightning bolt of LighteningGun, on LighteningGun.mLighteningBolt. While its object is
-/// active the bolt runs from this transform to the last point given to SetTargetPosition: the
-/// transform's forward is turned toward the point and its local z scale stretched to the distance.
+/// The lightning bolt of LighteningGun, on LighteningGun.mLighteningBolt: drawn like the laser
+/// beam, from this transform to the last point given to SetTargetPosition.
 /// </summary>
 [System.Serializable]
-public class LighteningBolt : MonoBehaviour
+public class LighteningBolt : LaserLine
 {
-	private Vector3 mTargetPosition;
-
-	public virtual void SetTargetPosition(Vector3 worldPoint)
-	{
-		mTargetPosition = worldPoint;
-		PointAtTarget();
-	}
-
-	/// <summary>
-	/// The hand moves with the player's turning, so the bolt is aimed again each frame.
-	/// </summary>
-	public virtual void LateUpdate()
-	{
-		PointAtTarget();
-	}
-
-	private void PointAtTarget()
-	{
-		Vector3 direction = mTargetPosition - transform.position;
-		transform.rotation = Quaternion.LookRotation(direction);
-		Vector3 scale = transform.localScale;
-		scale.z = direction.magnitude;
-		transform.localScale = scale;
-	}
 }
