@@ -416,7 +416,12 @@ public static class Scenes
 		// Spawn points ahead of the player, over the ground.
 		float[] birthX = { -20, -10, 0, 10, 20 };
 		for (int i = 0; i < birthX.Length; i++)
+		{
 			Tag(Child(null, "BirthPosition" + (i + 1), birthX[i], 5, 40 + 5 * (i % 2)), "MonsterBirthPosition").AddComponent<BirthPosition>();
+			// A waypoint 10 ahead of each, tagged Waypoint1..5: a monster walks to the nearest one,
+			// then comes at the player.
+			Tag(Child(null, "Waypoint" + (i + 1), birthX[i], 0, 30 + 5 * (i % 2)), "Waypoint" + (i + 1));
+		}
 		Tag(Child(null, "BossBirthPosition", 0, 5, 55), "BossBirthPosition").AddComponent<BirthPosition>();
 		Tag(Child(null, "BombDropper", 0, 30, 25), "BombDropper");
 
@@ -475,6 +480,8 @@ public static class Scenes
 			bloods.mBloods[i] = Widget<UIWidget>(bloods.gameObject, "Blood" + i, 0, 0);
 			bloods.mBloods[i].AddComponent<FitWidth>();
 			bloods.mBloods[i].AddComponent<FitHeight>();
+			// Nothing else hides a splatter, and ScreenBloods only shows hidden ones.
+			bloods.mBloods[i].AddComponent<FadeOut>();
 		}
 
 		MissContainer misses = Widget<UIWidget>(panel, "MissContainer", 0, 0).AddComponent<MissContainer>();

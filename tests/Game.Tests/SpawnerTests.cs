@@ -1,0 +1,39 @@
+using UnityEngine;
+using Xunit;
+
+public class SpawnerTests : GameRun
+{
+	[Fact]
+	public void PooledCopiesAreNamedApartReusedAndOverflowIsDestroyed()
+	{
+		Engine.Start("LoadingScene");
+		Wait(2);
+		// A spawner of its own in the level scene, pooling two copies of the level's first monster.
+		GameObject prefab = GameState.sMonsterFactory.mFirstMonster;
+		Spawner spawner = new GameObject("TestSpawner").AddComponent<Spawner>();
+		spawner.mSceneCaches = new[] { new ObjectCache { prefab = prefab, cacheSize = 2 } };
+		spawner.mSharedCaches = new ObjectCache[0];
+		spawner.Init();
+		GameState.sMonsterInfoAL.Clear();
+
+		GameObject a = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		GameObject b = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		// Monsters are listed by name: each copy has its own.
+		Assert.Equal(2, GameState.sMonsterInfoAL.Count);
+
+		// The pool is used up: a new copy, which Destroy really destroys.
+		GameObject extra = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		Assert.True(extra != a && extra != b);
+		Spawner.Destroy(extra);
+		Engine.Frame(kFrame);
+		Assert.True(extra == null);
+
+		// Reuse takes the copy handed out longest ago; a destroyed copy goes back to the pool.
+		Assert.Same(a, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity, true));
+		Spawner.Destroy(b);
+		Assert.False(b.active);
+		Assert.Same(b, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity));
+		Assert.True(b.active);
+		Assert.Equal(2, GameState.sMonsterInfoAL.Count);
+	}
+}
