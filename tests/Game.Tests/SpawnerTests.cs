@@ -16,8 +16,9 @@ public class SpawnerTests : GameRun
 		spawner.Init();
 		GameState.sMonsterInfoAL.Clear();
 
-		GameObject a = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
-		GameObject b = Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity);
+		Vector3 ahead = new Vector3(0, 0, 10);
+		GameObject a = Spawner.Spawn(prefab, ahead, Quaternion.identity);
+		GameObject b = Spawner.Spawn(prefab, ahead, Quaternion.identity);
 		// Monsters are listed by name: each copy has its own.
 		Assert.Equal(2, GameState.sMonsterInfoAL.Count);
 
@@ -28,8 +29,10 @@ public class SpawnerTests : GameRun
 		Engine.Frame(kFrame);
 		Assert.True(extra == null);
 
-		// Reuse takes the copy handed out longest ago; a destroyed copy goes back to the pool.
-		Assert.Same(a, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity, true));
+		// Reuse takes the copy handed out longest ago and restarts it: it turns to the player again.
+		Assert.Same(a, Spawner.Spawn(prefab, ahead, Quaternion.identity, true));
+		Assert.True(a.transform.forward.z < 0);
+		// A destroyed copy goes back to the pool.
 		Spawner.Destroy(b);
 		Assert.False(b.active);
 		Assert.Same(b, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity));

@@ -32,7 +32,7 @@ public class StartTests : GameRun
 		Rect red = GUI.LastRepaint.Find(d => d.name == "mLoadingRed").rect;
 		Assert.Equal(0.88f, red.width / GameState.sLoadingShower.mLoadingRed.pixelInset.width, 3);
 
-		GameState.sIsnewLevelLoaded = true;
+		((LevelMonsterController)Object.FindObjectOfType(typeof(LevelMonsterController))).Start();
 		Wait(1);
 		Assert.Equal(Constants.CURRENT_UI_COVER, GameState.sCurrentUI);
 	}
