@@ -154,7 +154,8 @@ public class PlayTests : GameRun
 		Tap(400, 240);
 		float one = 1 - boss.GetBloodPercent();
 		Wait(0.5f);
-		// The default gun at firing rate grade 1 fires 150 a minute: shots at 0, 0.4 and 0.8 s.
+		// The default gun at firing rate grade 1 fires 150 a minute: held 1.1 s, it shoots at 0, 0.4
+		// and 0.8 s, three shots more than the tap.
 		Input.Press(new Vector2(400, 240));
 		Wait(1.1f);
 		Assert.Equal(4, (1 - boss.GetBloodPercent()) / one, 3);
@@ -167,7 +168,7 @@ public class PlayTests : GameRun
 	public void PlayerDamageDodgesOrBleedsToGameOver(int lifeGrade, int dodgeLevel, float damage, float max, float left)
 	{
 		PlayerPrefs.SetInt("PlayerLifeCurrentGrade", lifeGrade);
-		// From level 57 on the dodge chance passes 1.
+		// From dodge level 57 on, the dodge chance passes 1.
 		PlayerPrefs.SetInt("PlayerDodgeLevel", dodgeLevel);
 		Fight(2);
 		Assert.Equal(max, GameState.sPlayerDamage.GetPlayerMaxBlood());
@@ -189,7 +190,7 @@ public class PlayTests : GameRun
 	public void CloseBlowsAndRangedShotsLandOnThePlayer(bool bee, float z)
 	{
 		Fight(2);
-		// The first monster strikes within 9, the bee fires within 20.
+		// The first monster strikes within 9, the bee fires within 20; Fight's seed draws no dodge.
 		Place(bee ? GameState.sMonsterFactory.mThirdMonster : GameState.sMonsterFactory.mFirstMonster, -0.75f, z);
 		Wait(3);
 		Assert.True(GameState.sPlayerDamage.GetPlayerCurrentBlood() < 100);
