@@ -34,6 +34,22 @@ public class PlayTests : GameRun
 		return Array.Exists(objects, o => o.active);
 	}
 
+	/// <summary>A touch from the middle of the screen, moved steps times by (dx, dy).</summary>
+	static void Drag(float dx, float dy, int steps)
+	{
+		Vector2 at = new Vector2(400, 240);
+		Input.Press(at);
+		Engine.Frame(kFrame);
+		for (int i = 0; i < steps; i++)
+		{
+			at += new Vector2(dx, dy);
+			Input.Drag(at);
+			Engine.Frame(kFrame);
+		}
+		Input.Release();
+		Engine.Frame(kFrame);
+	}
+
 	[Fact]
 	public void FightStartsLevelOneWithItsGunMonstersAndTips()
 	{
@@ -92,21 +108,6 @@ public class PlayTests : GameRun
 		Wait(3.2f);
 		Tap(150, 420);
 		Assert.Equal(1, GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX]);
-	}
-
-	static void Drag(float dx, float dy, int steps)
-	{
-		Vector2 at = new Vector2(400, 240);
-		Input.Press(at);
-		Engine.Frame(kFrame);
-		for (int i = 0; i < steps; i++)
-		{
-			at += new Vector2(dx, dy);
-			Input.Drag(at);
-			Engine.Frame(kFrame);
-		}
-		Input.Release();
-		Engine.Frame(kFrame);
 	}
 
 	[Fact]
