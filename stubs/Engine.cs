@@ -505,7 +505,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get { return Engine.sFrame; } }
 		static float sTimeScale = 1;
 		public static float timeScale { get { return sTimeScale; } set { sTimeScale = Math.Max(0, value); } }
 		internal static void Reset() { time = 0; deltaTime = 0; realtimeSinceStartup = 0; sTimeScale = 1; }
@@ -550,11 +549,8 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
 		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -579,10 +575,8 @@ namespace UnityEngine
 
 		static void Set(Vector2 position, TouchPhase phase)
 		{
-			sTouch.deltaPosition = phase == TouchPhase.Moved ? position - sTouch.position : Vector2.zero;
 			sTouch.position = position;
 			sTouch.phase = phase;
-			sTouch.tapCount = 1;
 			sHasTouch = true;
 		}
 		internal static void Reset()
@@ -594,7 +588,7 @@ namespace UnityEngine
 		{
 			sDown.Clear(); sUp.Clear();
 			if (sHasTouch && !sFingerDown && sTouch.phase == TouchPhase.Ended) sHasTouch = false;
-			else if (sHasTouch) { sTouch.phase = TouchPhase.Stationary; sTouch.deltaPosition = Vector2.zero; }
+			else if (sHasTouch) sTouch.phase = TouchPhase.Stationary;
 			if (sQueue.Count > 0) sQueue.Dequeue()();
 			sTouch.deltaTime = Time.deltaTime;
 		}
@@ -607,7 +601,6 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return sDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return sUp.Contains(key); }
-		public static bool GetKey(KeyCode key) { return sHeld.Contains(key); }
 		/// <summary>As on a phone, the first touch also acts as the mouse and as "Fire1".</summary>
 		public static Vector3 mousePosition { get { return sTouch.position; } }
 		public static bool GetButtonDown(string name) { return name == "Fire1" && sHasTouch && sTouch.phase == TouchPhase.Began; }
@@ -646,8 +639,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Ints.TryGetValue(key, out v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Ints[key] = value; }
-		public static bool HasKey(string key) { return Ints.ContainsKey(key); }
-		public static void DeleteAll() { Ints.Clear(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(sFilePath)));

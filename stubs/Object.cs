@@ -18,7 +18,6 @@ namespace UnityEngine
 		string mName = "";
 
 		public virtual string name { get { return mName; } set { mName = value; } }
-		public int GetInstanceID() { return mId; }
 
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -126,7 +125,6 @@ namespace UnityEngine
 		public AudioSource audio { get { return (AudioSource)GetComponent(typeof(AudioSource)); } }
 		public GUITexture guiTexture { get { return (GUITexture)GetComponent(typeof(GUITexture)); } }
 		public GUIText guiText { get { return (GUIText)GetComponent(typeof(GUIText)); } }
-		public ParticleEmitter particleEmitter { get { return (ParticleEmitter)GetComponent(typeof(ParticleEmitter)); } }
 
 		public Component GetComponent(Type type)
 		{
@@ -140,10 +138,6 @@ namespace UnityEngine
 			foreach (Component c in mComponents)
 				if (c.GetType().Name == type && !c.mDestroyed) return c;
 			return null;
-		}
-		public Component[] GetComponents(Type type)
-		{
-			return mComponents.FindAll(c => type.IsInstanceOfType(c) && !c.mDestroyed).ToArray();
 		}
 		public Component GetComponentInChildren(Type type)
 		{
@@ -181,8 +175,7 @@ namespace UnityEngine
 			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Engine.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
 			bool received = false;
@@ -191,7 +184,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Engine.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -259,21 +251,13 @@ namespace UnityEngine
 		public AudioSource audio { get { return mGameObject.audio; } }
 		public GUITexture guiTexture { get { return mGameObject.guiTexture; } }
 		public GUIText guiText { get { return mGameObject.guiText; } }
-		public ParticleEmitter particleEmitter { get { return mGameObject.particleEmitter; } }
 
 		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
 		public Component GetComponentInChildren(Type type) { return mGameObject.GetComponentInChildren(type); }
 
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { mGameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { mGameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { mGameObject.BroadcastMessage(methodName); }
+		public void SendMessageUpwards(string methodName, SendMessageOptions options) { mGameObject.SendMessageUpwards(methodName, options); }
 		public void BroadcastMessage(string methodName, object value) { mGameObject.BroadcastMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { mGameObject.BroadcastMessage(methodName, value, options); }
 	}
@@ -318,8 +302,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -332,7 +314,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform mParent;
 		internal readonly List<Transform> mChildren = new List<Transform>();
@@ -379,7 +361,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
 		public int childCount { get { return mChildren.Count; } }
 		public Transform GetChild(int index) { return mChildren[index]; }
-		public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 
 		/// <summary>A child by name or by a path such as "A/B".</summary>
 		public Transform Find(string path)
@@ -396,11 +377,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.mParent) if (t == other) return true;
-			return false;
-		}
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -415,7 +391,6 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
@@ -437,6 +412,5 @@ namespace UnityEngine
 			Vector3 d = worldPosition - position;
 			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d);
 		}
-		public void Translate(Vector3 translation) { position += rotation * translation; }
 	}
 }

@@ -65,7 +65,6 @@ namespace UnityEngine
 		public float mass = 1;
 		public float drag;
 		public float angularDrag = 0.05f;
-		public bool isKinematic;
 		public RigidbodyConstraints constraints;
 		internal Vector3 mForce;
 
@@ -92,7 +91,6 @@ namespace UnityEngine
 
 		internal void Step(float dt)
 		{
-			if (isKinematic) { mForce = Vector3.zero; return; }
 			velocity += mForce * dt;
 			mForce = Vector3.zero;
 			velocity *= Math.Max(0, 1 - drag * dt);
@@ -128,7 +126,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Transform transform { get { Rigidbody r = rigidbody; return r != null ? r.transform : collider.transform; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
@@ -234,8 +231,7 @@ namespace UnityEngine
 		}
 		static Collision Hit(Collider other, Collider self)
 		{
-			Rigidbody a = other.attachedRigidbody, b = self.attachedRigidbody;
-			return new Collision { collider = other, relativeVelocity = (a != null ? a.velocity : Vector3.zero) - (b != null ? b.velocity : Vector3.zero) };
+			return new Collision { collider = other };
 		}
 		/// <summary>To the collider's object, and to its rigidbody's object when that is another.</summary>
 		static void Deliver(Collider self, string message, object arg)

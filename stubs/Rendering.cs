@@ -3,7 +3,6 @@
 // text) for the host to show, animations keep named clips with their times, and audio keeps only
 // its play state.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,7 +19,6 @@ namespace UnityEngine
 
 	public class Font : Object
 	{
-		public Font() { }
 		public Font(string name) { this.name = name; }
 	}
 
@@ -166,7 +164,6 @@ namespace UnityEngine
 	{
 		public Font font;
 		public GUIStyleState normal = new GUIStyleState();
-		public int fontSize;
 	}
 
 	public class GUISkin : Object
@@ -223,11 +220,9 @@ namespace UnityEngine
 		internal static readonly Stack<Rect> sAreas = new Stack<Rect>();
 		public static void BeginArea(Rect screenRect) { sAreas.Push(screenRect); }
 		public static void EndArea() { if (sAreas.Count > 0) sAreas.Pop(); }
-		public static void Label(string text, params GUILayoutOption[] options) { GUI.Record(sAreas.Count > 0 ? sAreas.Peek() : new Rect(), null, text); }
-		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Label(text, options); }
+		public static void Label(string text) { GUI.Record(sAreas.Count > 0 ? sAreas.Peek() : new Rect(), null, text); }
+		public static void Label(string text, GUIStyle style) { Label(text); }
 	}
-
-	public class GUILayoutOption { }
 
 	public static class Graphics
 	{
@@ -247,13 +242,9 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 	}
 
-	public class TrackedReference
+	public class AnimationState
 	{
-		public static implicit operator bool(TrackedReference r) { return r != null; }
-	}
-
-	public class AnimationState : TrackedReference
-	{
+		public static implicit operator bool(AnimationState s) { return s != null; }
 		public string name;
 		public float length;
 		public float speed = 1;
@@ -262,26 +253,21 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public bool enabled;
 		public AnimationClip clip;
-		public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
 	}
 
-	public class Animation : Behaviour, IEnumerable, ICloneState
+	public class Animation : Behaviour, ICloneState
 	{
 		List<AnimationState> mStates = new List<AnimationState>();
 		WrapMode mWrapMode;
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			RemoveClip(newName);
+			mStates.RemoveAll(s => s.name == newName);
 			mStates.Add(new AnimationState { name = newName, clip = clip, length = clip.length, wrapMode = clip.wrapMode });
 			if (this.clip == null) this.clip = clip;
 		}
-		public void RemoveClip(string clipName) { mStates.RemoveAll(s => s.name == clipName); }
-		public int GetClipCount() { return mStates.Count; }
 		public AnimationState this[string name] { get { return mStates.Find(s => s.name == name); } }
-		public IEnumerator GetEnumerator() { return mStates.ToArray().GetEnumerator(); }
 
 		/// <summary>Sets the wrap mode of every clip.</summary>
 		public WrapMode wrapMode
@@ -290,7 +276,6 @@ namespace UnityEngine
 			set { mWrapMode = value; foreach (AnimationState s in mStates) s.wrapMode = value; }
 		}
 		public bool isPlaying { get { return mStates.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
 		public bool Play() { return clip != null && Play(clip.name == "" ? mStates[0].name : clip.name); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
@@ -353,7 +338,6 @@ namespace UnityEngine
 		public float volume = 1;
 		public bool loop;
 		public float time;
-		public bool playOnAwake = true;
 		bool mPlaying;
 		public bool isPlaying { get { return mPlaying; } }
 		public void Play() { mPlaying = clip != null; }

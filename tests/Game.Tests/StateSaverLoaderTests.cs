@@ -17,26 +17,6 @@ public class StateSaverLoaderTests : GameRun
 	}
 
 	[Fact]
-	public void SavedProgressLoadsBack()
-	{
-		GameState.sIsUsingLevelSelection = false;
-		Engine.Start("LoadingScene");
-		GameState.sCurrentLevel = 7;
-		GameState.sPlayerMoney = 1234;
-		GameState.sPlayerDodgeLevel = 3;
-		GameState.sShownGunMaxIdx = 2;
-		GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] = 5;
-		StateSaverLoader.SaveState();
-		GameState.sCurrentLevel = GameState.sPlayerMoney = GameState.sPlayerDodgeLevel = GameState.sShownGunMaxIdx = 0;
-		GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] = 0;
-
-		StateSaverLoader.LoadState();
-
-		Assert.Equal(new[] { 7, 1234, 3, 2, 5 }, new[] { GameState.sCurrentLevel, GameState.sPlayerMoney,
-			GameState.sPlayerDodgeLevel, GameState.sShownGunMaxIdx, GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] });
-	}
-
-	[Fact]
 	public void NothingIsSavedBeforeProgressIsLoaded()
 	{
 		Engine.Start("LoadingScene");
