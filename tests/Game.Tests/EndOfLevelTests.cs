@@ -8,12 +8,9 @@ public class EndOfLevelTests : GameRun
 	/// who has seen the tip that a monster's dropped gun brings.</summary>
 	static void OpenLevel(int level)
 	{
-		Random.seed = 1;
 		PlayerPrefs.SetInt("CurrentLevel", level);
 		PlayerPrefs.SetInt("HasShowEquipGunHelp", 1);
-		GameState.sIsShowHelp = false;
-		Engine.Start("LoadingScene");
-		Wait(3);
+		ToCover();
 		Tap(400, 195);
 	}
 

@@ -27,6 +27,17 @@ public abstract class GameRun : IDisposable
 		for (float t = seconds; t > kFrame / 2; t -= kFrame) Engine.Frame(kFrame);
 	}
 
+	/// <summary>The game from its loading scene to the cover of the saved level. The flags an earlier
+	/// test may have left set are cleared, and random draws repeat from run to run.</summary>
+	protected static void ToCover()
+	{
+		UnityEngine.Random.seed = 1;
+		GameState.sIsUsingLevelSelection = GameState.sIsPaused = GameState.sIsShowHelp = false;
+		GameState.sIsCallUrgentAirSupport = GameState.sIsPauseButtonClick = false;
+		Engine.Start("LoadingScene");
+		Wait(3);
+	}
+
 	/// <summary>A tap at GUI coordinates (origin top-left).</summary>
 	protected static void Tap(float x, float y)
 	{

@@ -11,10 +11,7 @@ public class InPlayTests : GameRun
 	static void Fight(int level)
 	{
 		PlayerPrefs.SetInt("CurrentLevel", level);
-		GameState.sIsUsingLevelSelection = GameState.sIsPaused = GameState.sIsShowHelp = GameState.sIsCallUrgentAirSupport = false;
-		UnityEngine.Random.seed = 1;
-		Engine.Start("LoadingScene");
-		Wait(3); Tap(400, 195); Wait(0.5f); Tap(650, 415); Wait(3.5f);
+		ToCover(); Tap(400, 195); Wait(0.5f); Tap(650, 415); Wait(3.5f);
 	}
 
 	/// <summary>Waits for n monsters on the field and returns them.</summary>

@@ -8,16 +8,6 @@ using Xunit;
 /// UI numbers: 1 cover, 2 playing, 3 reward, 5 gun upgrade, 6 armour upgrade, 8 shop.</summary>
 public class MenuTests : GameRun
 {
-	static void ToCover()
-	{
-		GameState.sIsUsingLevelSelection = false;
-		GameState.sIsShowHelp = false;
-		GameState.sIsPauseButtonClick = false;
-		GameState.sIsCallUrgentAirSupport = false;
-		Engine.Start("LoadingScene");
-		Wait(2);
-	}
-
 	static void ToUpgrade(bool armour)
 	{
 		ToCover();

@@ -9,12 +9,8 @@ public class PlayTests : GameRun
 	/// and the default gun in hand; random draws repeat from run to run.</summary>
 	static void Fight(int level)
 	{
-		UnityEngine.Random.seed = 1;
-		GameState.sIsUsingLevelSelection = false;
-		GameState.sIsShowHelp = false;
 		PlayerPrefs.SetInt("CurrentLevel", level);
-		Engine.Start("LoadingScene");
-		Wait(2);
+		ToCover();
 		Tap(400, 195);
 		Tap(650, 415);
 		Wait(0.2f);
