@@ -25,7 +25,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> sCoroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly List<Action> sPosted = new List<Action>();
-		static readonly Dictionary<string, MethodInfo> sMethods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> sMethods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static readonly HashSet<string> sTags = new HashSet<string>();
 		static int sSuspend;
 		static string sPendingLevel;
@@ -196,7 +196,7 @@ namespace UnityEngine
 
 		static MethodInfo FindMethod(Type type, string name, bool hasArg)
 		{
-			string key = type.FullName + ":" + name + ":" + hasArg;
+			var key = (type, name, hasArg);
 			MethodInfo found;
 			if (sMethods.TryGetValue(key, out found)) return found;
 			MethodInfo noArg = null;
