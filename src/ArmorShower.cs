@@ -469,8 +469,8 @@ using UnityEngine;
 			// price.
 			mLifeUpGradeSpendCoinNum = CalcLifeUpgradeCost(GameState.sPlayerLifeCurrentGrade);
 			CheckGrayButtons();
-			GameState.sStateSaverLoader.logEvent("upgrade firing rate",
-					"GameLevel,"+GameState.sCurrentLevel+";to level,"+GameState.sDefaultGunFiringRateGrade);
+			GameState.sStateSaverLoader.logEvent("upgrade life",
+					"GameLevel,"+GameState.sCurrentLevel+";to level,"+GameState.sPlayerLifeCurrentGrade);
 			StateSaverLoader.SaveState();
 		}
 		else

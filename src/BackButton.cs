@@ -19,6 +19,7 @@ public class BackButton : MonoBehaviour
 				if(HitTest(firstTouch.position))
 				{
 					Application.LoadLevel("LevelSelection");
+					GameState.sCurrentUI = Constants.CURRENT_UI_LEVEL_SELECTION;
 				}
 			}
 		}

@@ -365,7 +365,10 @@ public class GameState : MonoBehaviour
 		Application.targetFrameRate=50;
 
 		// Keeps this object, and every component cached below from it, alive when a new scene is
-		// loaded.
+		// loaded. Each load of LoadingScene brings its own GameController and OnGUIController: the
+		// ones kept from an earlier load go at once, so that only the new ones go on.
+		if(sStateSaverLoader) DestroyImmediate(sStateSaverLoader.gameObject);
+		if(sOnGUIController) DestroyImmediate(sOnGUIController);
 		DontDestroyOnLoad(this);
 		sMonsterInfoAL=new ArrayList();
 		// InitGame must run before anything reads sGunAL or sBigLevel, since it creates the gun

@@ -34,7 +34,8 @@ public class InputHandler : MonoBehaviour
     public void HandleBackKeyPressed()
     {
             // On the cover screen the back key only saves; with level selection in use, it also
-            // loads that scene and returns, so the key-up branch below is skipped.
+            // loads that scene. In level selection a back key that goes down there quits, so the
+            // key-up of the press that opened it does not.
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 if (GameState.sCurrentUI == Constants.CURRENT_UI_COVER)
@@ -49,6 +50,10 @@ public class InputHandler : MonoBehaviour
                     }
                   
                     StateSaverLoader.SaveState();
+                }
+                else if (GameState.sCurrentUI == Constants.CURRENT_UI_LEVEL_SELECTION)
+                {
+                    Application.Quit();
                 }
             }
 
@@ -104,10 +109,6 @@ public class InputHandler : MonoBehaviour
             else if (GameState.sCurrentUI == Constants.CURRENT_UI_COVER)
             {
                 return ;
-            }
-            else if (GameState.sCurrentUI == Constants.CURRENT_UI_LEVEL_SELECTION)
-            {
-                Application.Quit();
             }
         }
     }

@@ -324,6 +324,7 @@ namespace UnityEngine
 			if (Object.IsNull(obj)) return;
 			sDestroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
 		}
+		internal static void DestroyImmediate(Object obj) { if (!Object.IsNull(obj)) DestroyNow(obj, true); }
 		static void DestroyNow(Object obj, bool messages)
 		{
 			if (obj.mDestroyed) return;

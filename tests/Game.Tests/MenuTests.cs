@@ -200,9 +200,10 @@ public class MenuTests : GameRun
 		Assert.Equal(5, GameState.sCurrentUI);
 	}
 
-	// With level selection in use the back key on the cover opens it; the key's release there quits.
+	// With level selection in use the back key on the cover opens it and leaves it open; the next
+	// back key there quits.
 	[Fact]
-	public void BackKeyOnCoverGoesToLevelSelectionWhichQuits()
+	public void BackKeyOnCoverGoesToLevelSelectionWhereTheNextBackQuits()
 	{
 		Engine.Start("LevelSelection");
 		Tap(90, 90);
@@ -210,8 +211,35 @@ public class MenuTests : GameRun
 		Wait(2);
 		Assert.Equal(1, GameState.sCurrentUI);
 		Back();
+		Wait(1);
 		Assert.Equal("LevelSelection", Application.loadedLevelName);
+		Assert.False(Engine.QuitRequested);
+		Back();
 		Assert.True(Engine.QuitRequested);
+	}
+
+	// The level's back button returns to level selection; the next level picked there runs with
+	// one GameController, so one tap acts once.
+	[Fact]
+	public void LevelSelectionRoundTripLeavesOneGameController()
+	{
+		Engine.Start("LevelSelection");
+		Tap(245, 90);
+		Tap(245, 90);
+		Wait(12);
+		Tap(27, 452);
+		Wait(1);
+		Assert.Equal(Constants.CURRENT_UI_LEVEL_SELECTION, GameState.sCurrentUI);
+		Tap(400, 90);
+		Tap(400, 90);
+		Wait(12);
+		Assert.Equal(23, GameState.sCurrentLevel);
+		Press("mMusicOn");
+		Assert.Equal(0, GameState.sIsMusicOn);
+		Press("mStart");
+		GameState.sPlayerMoney = 20000;
+		Press("mUpGrade");
+		Assert.Equal(2, GameState.sDefaultGunDamageGrade);
 	}
 
 	[Fact]
