@@ -18,6 +18,9 @@ public abstract class GameRun : IDisposable
 		Screen.SetResolution(800, 480, true);
 		Application.platform = RuntimePlatform.Android;
 		Engine.SceneBuilder = Scenes.Build;
+		// Each test is a new launch: level selection, which an earlier test may have left in use,
+		// is not.
+		GameState.sIsUsingLevelSelection = false;
 	}
 
 	public void Dispose() { File.Delete(mPrefs); }
