@@ -94,6 +94,19 @@ static class Program
 		}
 		foreach (GUIText g in (GUIText[])UnityEngine.Object.FindObjectsOfType(typeof(GUIText)))
 			Console.WriteLine("guitext " + g.name + " " + g.text);
+		// The world as the main camera shows it: each monster and dropped gun in front of it.
+		Camera main = Camera.main;
+		if (main == null) return;
+		foreach (string tag in new[] { "Monster", "Assistance" })
+			foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+			{
+				Collider c = (Collider)go.GetComponentInChildren(typeof(Collider));
+				if (c == null) continue;
+				Vector3 centre = c.bounds.center, p = main.WorldToScreenPoint(centre);
+				if (p.z > 0)
+					Console.WriteLine("seen " + go.name + " " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(Screen.height - p.y)
+						+ " " + Mathf.RoundToInt(Vector3.Distance(main.transform.position, centre)));
+			}
 	}
 
 	static string Box(Rect r)

@@ -414,14 +414,16 @@ public static class Scenes
 			Cache(sPickups[0], 2), Cache(sPickups[1], 2), Cache(sPickups[2], 2), Cache(sPickups[3], 2),
 			Cache(sPickups[4], 2), Cache(sPickups[5], 2), Cache(sPickups[6], 2) };
 
-		// Spawn points ahead of the player, over the ground.
-		float[] birthX = { -20, -10, 0, 10, 20 };
+		// Spawn points ahead of the player, over the ground. Every shot goes through the screen
+		// centre, and scene "1" turns the body only from -15 to 31 degrees, so the lanes come in
+		// at -8 to 22 degrees, with a monster's width to spare at either end.
+		float[] birthX = { -4, 0, 4, 8, 12 };
 		for (int i = 0; i < birthX.Length; i++)
 		{
-			Tag(Child(null, "BirthPosition" + (i + 1), birthX[i], 5, 40 + 5 * (i % 2)), "MonsterBirthPosition").AddComponent<BirthPosition>();
+			Tag(Child(null, "BirthPosition" + (i + 1), birthX[i], 5, 40), "MonsterBirthPosition").AddComponent<BirthPosition>();
 			// A waypoint 10 ahead of each, tagged Waypoint1..5: a monster walks to the nearest one,
-			// then comes at the player.
-			Tag(Child(null, "Waypoint" + (i + 1), birthX[i], 0, 30 + 5 * (i % 2)), "Waypoint" + (i + 1));
+			// its own, then comes at the player.
+			Tag(Child(null, "Waypoint" + (i + 1), birthX[i], 0, 30), "Waypoint" + (i + 1));
 		}
 		Tag(Child(null, "BossBirthPosition", 0, 5, 55), "BossBirthPosition").AddComponent<BirthPosition>();
 		Tag(Child(null, "BombDropper", 0, 30, 25), "BombDropper");

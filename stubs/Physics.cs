@@ -1,7 +1,11 @@
 // Stand-in for Unity's physics, just what the game's scripts rely on: box colliders with bounds,
 // raycasts and linecasts against enabled colliders by layer, rigidbodies moved by velocity and
-// forces (no gravity, no collision response), and trigger/collision messages sent when the bounds of
-// two colliders, one of them on a rigidbody, overlap.
+// forces (no gravity), and trigger/collision messages sent when the bounds of two colliders, one of
+// them on a rigidbody, overlap. The one collision response: two non-trigger colliders of two
+// different rigidbodies that overlap are pushed apart, half each, along the horizontal axis of
+// least penetration, in up to ten passes until none overlap, before the messages go out, so that
+// rigidbodies are never left inside each other. Bounds that only touch don't overlap: were they
+// to, two bodies just pushed apart would go on sending OnCollisionStay.
 using System;
 using System.Collections.Generic;
 
@@ -195,6 +199,8 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody r in Engine.Live<Rigidbody>()) r.Step(dt);
 			List<Collider> all = Colliders();
+			List<Collider> solid = all.FindAll(c => !c.isTrigger && !ReferenceEquals(c.attachedRigidbody, null));
+			for (int pass = 0; pass < 10 && Separate(solid); pass++) { }
 			int n = all.Count;
 			Bounds[] bounds = new Bounds[n];
 			Rigidbody[] bodies = new Rigidbody[n];
@@ -205,7 +211,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < n; j++)
 				{
 					if ((ReferenceEquals(bodies[i], null) && ReferenceEquals(bodies[j], null)) || ReferenceEquals(bodies[i], bodies[j])) continue;
-					if (!bounds[i].Intersects(bounds[j])) continue;
+					if (!Overlap(bounds[i], bounds[j])) continue;
 					now.Add(((long)all[i].mId << 32) | (uint)all[j].mId);
 					pairs.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
 				}
@@ -228,6 +234,39 @@ namespace UnityEngine
 			}
 			sContacts.Clear();
 			sContacts.UnionWith(now);
+		}
+		/// <summary>How far two bounds reach into each other on each axis.</summary>
+		static Vector3 Depth(Bounds a, Bounds b)
+		{
+			Vector3 d = a.center - b.center;
+			return a.extents + b.extents - new Vector3(Math.Abs(d.x), Math.Abs(d.y), Math.Abs(d.z));
+		}
+		static bool Overlap(Bounds a, Bounds b)
+		{
+			Vector3 d = Depth(a, b);
+			return d.x > kSlop && d.y > kSlop && d.z > kSlop;
+		}
+		const float kSlop = 1e-4f;
+
+		/// <summary>Pushes each overlapping pair of these colliders (of different rigidbodies) apart
+		/// along x or z, whichever they go less deep into each other on, by half the depth each; true
+		/// when it pushed any, as a push can make a new overlap with a third.</summary>
+		static bool Separate(List<Collider> solid)
+		{
+			bool pushed = false;
+			for (int i = 0; i < solid.Count; i++)
+				for (int j = i + 1; j < solid.Count; j++)
+				{
+					Rigidbody a = solid[i].attachedRigidbody, b = solid[j].attachedRigidbody;
+					Bounds ba = solid[i].bounds, bb = solid[j].bounds;
+					if (ReferenceEquals(a, b) || !Overlap(ba, bb)) continue;
+					Vector3 depth = Depth(ba, bb), from = bb.center - ba.center;
+					Vector3 push = depth.x <= depth.z ? new Vector3(from.x < 0 ? -depth.x : depth.x, 0, 0) : new Vector3(0, 0, from.z < 0 ? -depth.z : depth.z);
+					a.transform.position -= push * 0.5f;
+					b.transform.position += push * 0.5f;
+					pushed = true;
+				}
+			return pushed;
 		}
 		static Collision Hit(Collider other, Collider self)
 		{

@@ -16,13 +16,30 @@ public class PlayTests : GameRun
 		Wait(0.2f);
 	}
 
-	/// <summary>A monster from the level's pool, straight ahead at distance z, its root at height y,
-	/// alone: the factory's are gone and it makes no more.</summary>
-	static Monster Place(GameObject prefab, float y, float z)
+	/// <summary>A monster from the level's pool, at distance z ahead (x to the side), its root at
+	/// height y, alone: the factory's are gone and it makes no more.</summary>
+	static Monster Place(GameObject prefab, float y, float z, float x = 0)
 	{
 		MonsterFactory.sDontGenAnyMore = true;
 		GameState.sSpawner.DestroyAllByTag("Monster");
-		return Spawner.Spawn(prefab, new Vector3(0, y, z), Quaternion.identity).GetComponent<Monster>();
+		return Spawner.Spawn(prefab, new Vector3(x, y, z), Quaternion.identity).GetComponent<Monster>();
+	}
+
+	/// <summary>A monster at the waypoint of a lane, killed by turning to the lane with drags (5
+	/// pixels a degree) and holding fire.</summary>
+	static void KillFromLane(int lane)
+	{
+		Vector3 at = GameObject.FindWithTag("Waypoint" + lane).transform.position;
+		Place(GameState.sMonsterFactory.mFirstMonster, -0.75f, at.z, at.x);
+		int kills = GameState.sTotalKilledMonsters;
+		float yaw = GameObject.FindWithTag("Player").transform.eulerAngles.y;
+		Drag((float)Math.Atan2(at.x, at.z) * Mathf.Rad2Deg - (yaw > 180 ? yaw - 360 : yaw), 0, 5);
+		Input.Press(new Vector2(400, 240));
+		for (int i = 0; i < 20 && GameState.sTotalKilledMonsters == kills; i++)
+			Wait(1);
+		Input.Release();
+		Engine.Frame(kFrame);
+		Assert.Equal(kills + 1, GameState.sTotalKilledMonsters);
 	}
 
 	static bool AnyActive(GameObject[] objects)
@@ -78,11 +95,30 @@ public class PlayTests : GameRun
 		Assert.Equal(1, GameState.sTotalKilledMonsters);
 		Assert.True(GameState.sPlayerMoney > money);
 		Assert.Empty(GameState.sMonsterInfoAL);
+		// Scene "1" turns least: the crosshair still reaches the leftmost and the rightmost lane.
+		Input.Release();
+		Engine.Frame(kFrame);
+		KillFromLane(1);
+		KillFromLane(5);
+	}
+
+	// Two monsters that meet far out are pushed apart, not left blocking each other.
+	[Fact]
+	public void MonstersPutInsideEachOtherBothComeWithinRange()
+	{
+		Fight(2);
+		Monster first = Place(GameState.sMonsterFactory.mFirstMonster, -0.75f, 40);
+		Monster second = Spawner.Spawn(GameState.sMonsterFactory.mFirstMonster, new Vector3(0.5f, -0.75f, 40.5f), Quaternion.identity).GetComponent<Monster>();
+		for (int i = 0; i < 60 && !(first.IsWithInAttackRange() && second.IsWithInAttackRange()); i++)
+			Wait(1);
+		Assert.True(first.IsWithInAttackRange() && second.IsWithInAttackRange());
 	}
 
 	[Fact]
 	public void MonstersComeAtThePlayerAndHurtItAndElitesAreMarked()
 	{
+		// Half the blows are dodged, so that the player lives to see an elite.
+		PlayerPrefs.SetInt("PlayerDodgeLevel", 40);
 		Fight(49);
 		bool elite = false;
 		for (int i = 0; i < 60 && !(elite && GameState.sPlayerDamage.GetPlayerCurrentBlood() < 100); i++)
