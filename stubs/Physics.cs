@@ -200,7 +200,7 @@ namespace UnityEngine
 			foreach (Rigidbody r in Engine.Live<Rigidbody>()) r.Step(dt);
 			List<Collider> all = Colliders();
 			List<Collider> solid = all.FindAll(c => !c.isTrigger && !ReferenceEquals(c.attachedRigidbody, null));
-			for (int pass = 0; pass < 10 && Separate(solid); pass++) { }
+			Separate(solid);
 			int n = all.Count;
 			Bounds[] bounds = new Bounds[n];
 			Rigidbody[] bodies = new Rigidbody[n];
@@ -249,24 +249,36 @@ namespace UnityEngine
 		const float kSlop = 1e-4f;
 
 		/// <summary>Pushes each overlapping pair of these colliders (of different rigidbodies) apart
-		/// along x or z, whichever they go less deep into each other on, by half the depth each; true
-		/// when it pushed any, as a push can make a new overlap with a third.</summary>
-		static bool Separate(List<Collider> solid)
+		/// along x or z, whichever they go less deep into each other on, by half the depth each; a
+		/// push can make a new overlap with a third, so passes go on while any pair was pushed.</summary>
+		static void Separate(List<Collider> solid)
 		{
-			bool pushed = false;
-			for (int i = 0; i < solid.Count; i++)
-				for (int j = i + 1; j < solid.Count; j++)
-				{
-					Rigidbody a = solid[i].attachedRigidbody, b = solid[j].attachedRigidbody;
-					Bounds ba = solid[i].bounds, bb = solid[j].bounds;
-					if (ReferenceEquals(a, b) || !Overlap(ba, bb)) continue;
-					Vector3 depth = Depth(ba, bb), from = bb.center - ba.center;
-					Vector3 push = depth.x <= depth.z ? new Vector3(from.x < 0 ? -depth.x : depth.x, 0, 0) : new Vector3(0, 0, from.z < 0 ? -depth.z : depth.z);
-					a.transform.position -= push * 0.5f;
-					b.transform.position += push * 0.5f;
-					pushed = true;
-				}
-			return pushed;
+			int n = solid.Count;
+			Bounds[] bounds = new Bounds[n];
+			Rigidbody[] bodies = new Rigidbody[n];
+			for (int i = 0; i < n; i++) { bounds[i] = solid[i].bounds; bodies[i] = solid[i].attachedRigidbody; }
+			bool pushed = true;
+			for (int pass = 0; pass < 10 && pushed; pass++)
+			{
+				pushed = false;
+				for (int i = 0; i < n; i++)
+					for (int j = i + 1; j < n; j++)
+					{
+						if (ReferenceEquals(bodies[i], bodies[j]) || !Overlap(bounds[i], bounds[j])) continue;
+						Vector3 depth = Depth(bounds[i], bounds[j]), from = bounds[j].center - bounds[i].center;
+						Vector3 push = depth.x <= depth.z ? new Vector3(from.x < 0 ? -depth.x : depth.x, 0, 0) : new Vector3(0, 0, from.z < 0 ? -depth.z : depth.z);
+						Move(bodies[i], push * -0.5f, bodies, bounds);
+						Move(bodies[j], push * 0.5f, bodies, bounds);
+						pushed = true;
+					}
+			}
+		}
+		/// <summary>Moves the body, and the bounds of each of its colliders with it.</summary>
+		static void Move(Rigidbody body, Vector3 by, Rigidbody[] bodies, Bounds[] bounds)
+		{
+			body.transform.position += by;
+			for (int k = 0; k < bodies.Length; k++)
+				if (ReferenceEquals(bodies[k], body)) bounds[k].center += by;
 		}
 		static Collision Hit(Collider other, Collider self)
 		{
