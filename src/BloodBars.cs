@@ -53,6 +53,7 @@ public class BloodBars : MonoBehaviour
 				//show blood bar
 				mBossBloodBar.ShowForMonster(monsterScript, monsterName);
 				mBossBloodBarGO.SetActiveRecursively(true);
+				mIsShowingBossBloodBar = true;
 			}
 		}
 		else
@@ -98,9 +99,10 @@ public class BloodBars : MonoBehaviour
 			InUse[i] = false;
 			mMonsterBloodBarsGOs[i].SetActiveRecursively(false);
 			// The boss bar is hidden inside the loop, so an empty mMonsterBloodBarsGOs leaves it
-			// as it is. mIsShowingBossBloodBar is not changed here.
+			// as it is.
 			mBossBloodBarGO.SetActiveRecursively(false);
 		}
+		mIsShowingBossBloodBar = false;
 	}
 
 	public virtual void Main()

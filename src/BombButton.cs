@@ -128,6 +128,7 @@ public class BombButton : MonoBehaviour
 				} else {
 					mPlus.SetActiveRecursively (false);
 					mBombTexture.SetActiveRecursively (true);
+					mDangerous = false;
 				}
 				
 			} else if (mProgressBar.sliderValue < 1) {

@@ -62,11 +62,11 @@ public class ClickableTexture
 							mRect.width * mBGMaskScale,
 							mRect.height * mBGMaskScale);
 		// Centers the scaled outline on the button. For example, an inset 100 wide at scale 1.5 is
-		// 150 wide, and on a 120-wide button x moves left by 15. If outLine is null or scale is 0,
-		// mOutLineRect stays an empty rect.
+		// 150 wide, and on a 120-wide button x moves left by 15; y is centred the same way by the
+		// heights. If outLine is null or scale is 0, mOutLineRect stays an empty rect.
 		if (outLine != null && scale != 0)
 			mOutLineRect = new Rect(mRect.x - (outLine.pixelInset.width * mScale - mRect.width) / 2,
-									mRect.y - (outLine.pixelInset.width * mScale - mRect.width) / 2,
+									mRect.y - (outLine.pixelInset.height * mScale - mRect.height) / 2,
 									outLine.pixelInset.width * mScale,
 									outLine.pixelInset.height * mScale);
 
@@ -106,7 +106,7 @@ public class ClickableTexture
 							mRect.height * mBGMaskScale);
 		if (outLine != null && scale != 0)
 			mOutLineRect = new Rect(mRect.x - (outLine.pixelInset.width * mScale - mRect.width) / 2,
-									mRect.y - (outLine.pixelInset.width * mScale - mRect.width) / 2,
+									mRect.y - (outLine.pixelInset.height * mScale - mRect.height) / 2,
 									outLine.pixelInset.width * mScale,
 									outLine.pixelInset.height * mScale);
 	}
@@ -133,6 +133,11 @@ public class ClickableTexture
 
 	public virtual void OnDraw(Rect newRect)
 	{
+		// The background, mask and outline move with the face.
+		mBGMaskRect.x += newRect.x - mRect.x;
+		mBGMaskRect.y += newRect.y - mRect.y;
+		mOutLineRect.x += newRect.x - mRect.x;
+		mOutLineRect.y += newRect.y - mRect.y;
 		mRect = newRect;
 		OnDraw();
 	}
@@ -162,6 +167,7 @@ public class ClickableTexture
 	/// </summary>
 	public virtual void UpdateYOffset(float y)
 	{
+		mOutLineRect.y += mOrigY + y - mRect.y;
 		mRect.y = mOrigY + y;
 		mBGMaskRect.y = mRect.y - (mBGMaskScale - 1) * 0.5f * mRect.height;
 	}

@@ -696,7 +696,7 @@ public class CommonFunctions {
         else if (level <= 360)
             mostMonsters = 14 + (level - 240) / 60;
         else
-            mostMonsters = 14 + (level - 360) / 80;
+            mostMonsters = 16 + (level - 360) / 80;
 
         return mostMonsters;
     }

@@ -250,6 +250,7 @@ public class CoverShower : MonoBehaviour
 			}
 		}
 		#endregion
+		mTimeSinceStartup = Time.realtimeSinceStartup;
 
 		GameState.sStateSaverLoader.ShowADOnBottom();
 		

@@ -35,7 +35,7 @@ public class CritHitShower
 				// Screen y grows upward and GUI y grows downward, so the value is flipped.
 				mYPosition = Screen.height 
 					- pos.y
-					- mUsedTexture.pixelInset.width * mPicScale / 2;
+					- mUsedTexture.pixelInset.height * mPicScale / 2;
 			}
 	}
 	

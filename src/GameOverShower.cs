@@ -175,6 +175,7 @@ public class GameOverShower : MonoBehaviour {
 				((SceneInit)(GameObject.FindWithTag("Player").GetComponent(typeof(SceneInit)))).SwitchToGunUpgrade();
 				mHasBegan = false;
 				mGameOverDrawTime = 0;
+				mGameOverTextureDrawFinished = false;
 				Time.timeScale = 1;
 				CommonFunctions.ResetPlayingUI ();
 				GameState.sStateSaverLoader.ShowInterstitial();

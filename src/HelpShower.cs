@@ -120,7 +120,7 @@ public class HelpShower : MonoBehaviour {
 		mLeftRect = new Rect(Screen.width/21.0f * 9.5f, Screen.height/12.6f * 7.5f, mLeft.pixelInset.width * mScaleWidth, mLeft.pixelInset.height * mScaleHeight);
 		// A negative width draws the left-arrow texture mirrored, which is why the x is moved
 		// forward by the size.
-		mRightRect = new Rect(Screen.width/21.0f * 17.5f + mLeft.pixelInset.height * mScaleHeight, Screen.height/12.6f * 7.5f, -mLeft.pixelInset.width * mScaleWidth, mLeft.pixelInset.height * mScaleHeight);
+		mRightRect = new Rect(Screen.width/21.0f * 17.5f + mLeft.pixelInset.width * mScaleWidth, Screen.height/12.6f * 7.5f, -mLeft.pixelInset.width * mScaleWidth, mLeft.pixelInset.height * mScaleHeight);
 		mUpRect = new Rect(Screen.width/21.0f * 9.5f + (Screen.width/21.0f * 17.5f + mLeft.pixelInset.width * mScaleWidth - Screen.width/21.0f * 9.5f)/2 - mUp.pixelInset.width * mScaleWidth/2, Screen.height/12.6f * 4, mUp.pixelInset.width * mScaleWidth, mUp.pixelInset.height * mScaleHeight);
 		// A negative height flips the up arrow to point down; y is moved down by the height to
 		// match.

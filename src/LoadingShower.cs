@@ -86,6 +86,7 @@ public class LoadingShower : MonoBehaviour
 		mCanShine = false;
 		mHaveShinePot = true;
 		mLoadingPercent = 0;
+		mDelayCanShine = 0;
 	}
 
 	public virtual void Update()

@@ -310,7 +310,6 @@ public class Monster : MonoBehaviour {
 	public virtual bool CanSeeTarget()
 	{
 		Vector3 position = mTransform.position;
-		position.y += collider.bounds.extents.y * 0.2f;
 
 		if(mEyes)
 			position = mEyes.transform.position;
@@ -804,11 +803,13 @@ public class Monster : MonoBehaviour {
 
 	public virtual void LighteningExplode()
 	{
-		// Walk backwards. A hit that kills runs ApplyDamage and Die synchronously up to their
-		// first yield, and Die removes that monster from sMonsterInfoAL during this loop.
-		for(int i = GameState.sMonsterInfoAL.Count - 1; i>=0; i--)
+		// Walk a copy. A hit that kills runs ApplyDamage and Die synchronously up to their first
+		// yield, and Die removes that monster from sMonsterInfoAL, and its own explosion more,
+		// during this loop.
+		object[] monsters = GameState.sMonsterInfoAL.ToArray();
+		for(int i = monsters.Length - 1; i>=0; i--)
 		{
-			MonsterInfo info = (MonsterInfo)GameState.sMonsterInfoAL[i];
+			MonsterInfo info = (MonsterInfo)monsters[i];
 			Vector3 target = info.mMonsterScript.GetPosition3D();
 			
 			float sqrDistance = (mTransform.position - target).sqrMagnitude;

@@ -552,7 +552,7 @@ public class MonsterFactory : MonoBehaviour
 				BuildBirthPositions();
 			
 			
-			int chosenIdx = Random.Range(0, sBirthPositionsAL.Count - 1);
+			int chosenIdx = Random.Range(0, sBirthPositionsAL.Count);
 			
 	
 			positionObject = (GameObject)sBirthPositionsAL[chosenIdx];		
@@ -613,7 +613,9 @@ public class MonsterFactory : MonoBehaviour
 				}
 				
 			}
-		
+			// Nothing below the point to stand on: no monster comes from it.
+			else
+				break;
 			
 		}
 		

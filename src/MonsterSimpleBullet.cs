@@ -36,9 +36,9 @@ public class MonsterSimpleBullet : SimpleBullet
 
 
         // Range runs down at a fixed rate whatever the real step length.
-        dist -= speed * Time.deltaTime;
+        mDistLeft -= speed * Time.deltaTime;
 
-        if (Time.time > spawnTime + lifeTime || dist < 0)
+        if (Time.time > spawnTime + lifeTime || mDistLeft < 0)
         {
             Spawner.Destroy(this.gameObject);
             return;

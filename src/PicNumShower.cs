@@ -154,7 +154,7 @@ public class PicNumShower
 			float totalWidth = (float)num2 * mADigitWidth;
 			// Spacing is not included in totalWidth, so a non-zero mSpace shifts the number off
 			// centre.
-			float startX = centerX + totalWidth * 0.5f - mADigitWidth;
+			float startX = centerX + totalWidth * 0.5f;
 			for (num3 = 0; num != 0 || num3 == 0; num3++)
 			{
 				num4 = num % 10;

@@ -187,9 +187,9 @@ public class PlayerRotation : MonoBehaviour
 					{
 						// The step would cross the limit, so snap exactly to the limit instead.
 						// eulerAngles.y is in 0..360, so an angle of -10 reads as 350.
+						float delta = 0;
 						if ((mTransform.rotation.eulerAngles.y < mMaxYAngle) && (xMovementInDegrees > 0))
 						{
-							float delta;
 							if (mTransform.rotation.eulerAngles.y <= mMaxYAngle)
 								delta = mMaxYAngle - mTransform.rotation.eulerAngles.y;
 							else
@@ -202,7 +202,6 @@ public class PlayerRotation : MonoBehaviour
 						}
 						else if ((mTransform.rotation.eulerAngles.y > mMinYAngle) && (xMovementInDegrees < 0))
 						{
-							float delta;
 							if (mTransform.rotation.eulerAngles.y <= mMaxYAngle)
 								delta = mMinYAngle - mTransform.rotation.eulerAngles.y;
 							else
@@ -213,7 +212,7 @@ public class PlayerRotation : MonoBehaviour
 						}
 						
 						// Once the body is at a limit, the rest of the drag goes into the hand.
-						mHandRotation.Rotate(rotationSpeed.x);
+						mHandRotation.Rotate(rotationSpeed.x - delta);
 					}
 				}
 				else

@@ -388,16 +388,15 @@ public class RewardCalc : MonoBehaviour {
 		GameState.sTotalKilledMonsters = 0;
 		mKillBonus = CommonFunctions.CalcKillBonus(GameState.sCurrentLevel, mKilledMonsterNum);
 		mLifeBonus = (int)(mPlayerLeftBloodPercent);
-		// The threshold is on the 0..100 scale, so any health at or above 0.3 percent doubles the
-		// bonus. For example, 30 becomes 60.
-		if(mPlayerLeftBloodPercent >= 0.3f)
+		// Health at or above 30 percent doubles the bonus. For example, 30 becomes 60.
+		if(mPlayerLeftBloodPercent >= 30)
 		{
 			mLifeBonus *= 2;
 		}
 		mStageBonus = CommonFunctions.CalcStageBonus(GameState.sCurrentLevel);
 		mCrystalNum = CommonFunctions.CalcCrystalNum(GameState.sCurrentLevel);
 		// The same health test grants one extra crystal.
-		if(mPlayerLeftBloodPercent >= 0.3f)
+		if(mPlayerLeftBloodPercent >= 30)
 		{
 			mCrystalNum ++;
 		}

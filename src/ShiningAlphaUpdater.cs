@@ -9,7 +9,7 @@ public class ShiningAlphaUpdater : MonoBehaviour {
     [System.NonSerialized]
     public static float sAlpha;
     /// <summary>
-    /// Fade length is split into mInterval steps: 0.5 / 0.1 gives 5 steps of 0.1 alpha each.
+    /// Fade length is split into mInterval steps: 0.5 / 0.1 gives 5 steps of 0.2 alpha each.
     /// </summary>
     public float SWITCH_TIME;
     public float REST_TIME;
@@ -38,7 +38,7 @@ public class ShiningAlphaUpdater : MonoBehaviour {
     public virtual IEnumerator IncreaseAlpha(){
         int times = Mathf.FloorToInt(SWITCH_TIME / mInterval);
         for (int i = 0; (i < times); i++){
-            sAlpha += mInterval;
+            sAlpha += mInterval / SWITCH_TIME;
             // Snaps to 1 once above 0.95 so float drift cannot leave alpha just short of full.
             if (!(sAlpha <= 0.95f))
                 sAlpha = 1f;
@@ -49,7 +49,7 @@ public class ShiningAlphaUpdater : MonoBehaviour {
     public virtual IEnumerator DecreaseAlpha(){
         int times = Mathf.FloorToInt(SWITCH_TIME / mInterval);
         for (int i = 0; (i < times); i++){
-            sAlpha -= mInterval;
+            sAlpha -= mInterval / SWITCH_TIME;
             // Snaps to 0 below 0.05 so alpha never goes negative.
             if (!(sAlpha >= 0.05f))
                 sAlpha = 0;

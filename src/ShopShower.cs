@@ -186,7 +186,7 @@ public class ShopShower : MonoBehaviour {
 			Screen.height / 12.68f * 1.75f+ (mBigBuyButton.pixelInset.height * mScaleHeight - mShopNumPic.pixelInset.height * mScaleHeight)/2,
 			mShopNumPic.pixelInset.width * mScaleWidth,
 			mShopNumPic.pixelInset.height * mScaleHeight);
-		mRightMidPicNumShowerRect = new Rect(Screen.width - Screen.width / 21 * 1.1f - mBigBuyButton.pixelInset.width * mScaleWidth + mBigBuyButton.pixelInset.width * mScaleWidth / 8.9f * 2.8f - 6 * mScaleWidth, 
+		mRightMidPicNumShowerRect = new Rect(Screen.width - Screen.width / 21 * 0.9f - mBigBuyButton.pixelInset.width * mScaleWidth + mBigBuyButton.pixelInset.width * mScaleWidth / 8.9f * 2.8f - 6 * mScaleWidth, 
 			Screen.height / 12.68f * 5.08f+ (mBigBuyButton.pixelInset.height * mScaleHeight - mShopNumPic.pixelInset.height * mScaleHeight)/2,
 			mShopNumPic.pixelInset.width * mScaleWidth,
 			mShopNumPic.pixelInset.height * mScaleHeight);	

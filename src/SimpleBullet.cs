@@ -8,21 +8,24 @@ public class SimpleBullet : MonoBehaviour
     public float dist = 10000.0f;
 	
 	protected	float spawnTime;
+	// The range left in this flight; each enable starts it again at dist.
+	protected float mDistLeft;
 	protected Transform mTransform;
 
 	public virtual void OnEnable()
 	{
    	 	mTransform = transform;
 		spawnTime = Time.time;
+		mDistLeft = dist;
 	}
 
     public virtual void Update()
 	{
 		mTransform.position += mTransform.forward * speed * Time.deltaTime;
-        dist -= speed * Time.deltaTime;
+        mDistLeft -= speed * Time.deltaTime;
 		// The bullet is removed at whichever limit comes first: lifeTime seconds since enable, or
 		// dist used up at speed units per second.
-		if ((Time.time > (spawnTime + lifeTime))	||	(dist < 0))
+		if ((Time.time > (spawnTime + lifeTime))	||	(mDistLeft < 0))
 		{
 			Spawner.Destroy(gameObject);
 		}

@@ -41,6 +41,7 @@ public class UIEliteIcon : MonoBehaviour
 		mMonsterScript = aMonsterScript;
 		mMonsterName = monsterName;
 		mTimer = 0f;
+		mShowPosition = aMonsterScript.GetBloodBarPosition3D();
 	}
 
 	public virtual void Update()
@@ -73,8 +74,8 @@ public class UIEliteIcon : MonoBehaviour
 			// The container is moved rather than the icon, which keeps the icon's own local offset
 			// within it.
 			mContainer.transform.position = CommonFunctions.ConvertCamPosition(GameState.sMainCamera, GameState.sUICamera, position3D);
-			// Distance is measured from mShowPosition, not from the monster, so the scale does not
-			// follow the monster as it moves.
+			// Distance is measured from mShowPosition, where the monster was when the icon was
+			// shown, so the scale does not follow the monster as it moves.
 			float distance = (mShowPosition - mPlayerPosition).magnitude;
 			float acturalMagnitude = -0.05f * distance + 1.5f;
 			if (acturalMagnitude > 1.5f)

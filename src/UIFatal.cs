@@ -66,10 +66,9 @@ public class UIFatal : MonoBehaviour
 			}
 			mTimer += Time.deltaTime;
 			Vector3 position3D = mMonsterScript.GetBloodBarPosition3D();
-			position3D = CommonFunctions.ConvertCamPosition(GameState.sMainCamera, GameState.sUICamera, position3D);
-			// This distance is taken after converting to UI space, so the scale stays near 1.5
-			// unless UI coordinates grow large.
+			// The distance is the monster's from the player, in the world.
 			float distance = (position3D - mPlayerPosition).magnitude;
+			position3D = CommonFunctions.ConvertCamPosition(GameState.sMainCamera, GameState.sUICamera, position3D);
 			float acturalMagnitude = -0.05f * distance + 1.5f;
 			if (acturalMagnitude > 1.5f)
 			{

@@ -17,10 +17,14 @@ public class UIUnderBossEffectAttack : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		// The designed positions are saved before the overlays are parked off screen, so they can
-		// be restored while an effect is active.
-		mPoisonedLeftPosition = mPoisonedLeft.transform.position;
-		mPoisonedRightPosition = mPoisonedRight.transform.position;
-		mFlamePosition = mFlame.transform.position;
+		// be restored while an effect is active. A later enable finds them parked and keeps the
+		// saved ones.
+		if (mFaintContainer == null)
+		{
+			mPoisonedLeftPosition = mPoisonedLeft.transform.position;
+			mPoisonedRightPosition = mPoisonedRight.transform.position;
+			mFlamePosition = mFlame.transform.position;
+		}
 		mPoisonedLeft.transform.position = new Vector3(-200, 0, 0);
 		mPoisonedRight.transform.position = new Vector3(-200, 0, 0);
 		mFlame.transform.position = new Vector3(-200, 0, 0);

@@ -14,12 +14,15 @@ public class EndOfLevelTests : GameRun
 		Tap(400, 195);
 	}
 
-	/// <summary>Fight, then each monster dies as it comes, by the bomb's kill, until play ends.
-	/// Returns the kills counted before the level's end cleared them.</summary>
-	static int FightKillingAll()
+	/// <summary>Fight, a hit of damage on the player, then each monster dies as it comes, by the
+	/// bomb's kill, until play ends. Returns the kills counted before the level's end cleared them.</summary>
+	static int FightKillingAll(float damage = 0)
 	{
 		Tap(651, 416);
 		Wait(0.5f);
+		// This seed draws no dodge.
+		UnityEngine.Random.seed = 1;
+		if (damage > 0) GameState.sPlayerDamage.ApplyDamage(damage, Vector3.forward);
 		int kills = 0;
 		for (int i = 0; i < 5000 && GameState.sCurrentUI == Constants.CURRENT_UI_PLAYING; i++)
 		{
@@ -33,12 +36,14 @@ public class EndOfLevelTests : GameRun
 	static bool Drawn(string name) { return GUI.LastRepaint.Any(d => d.name == name || d.text == name); }
 
 	[Theory]
-	[InlineData(20, "1")]
-	[InlineData(50, "2")]
-	public void WinLeadsThroughTheRewardScreenToTheNextLevel(int level, string nextScene)
+	[InlineData(20, "1", 100)]
+	[InlineData(50, "2", 100)]
+	[InlineData(2, "1", 20)]
+	public void WinLeadsThroughTheRewardScreenToTheNextLevel(int level, string nextScene, int blood)
 	{
 		OpenLevel(level);
-		int kills = FightKillingAll();
+		int crystal = GameState.sPlayerCrystal;
+		int kills = FightKillingAll(100 - blood);
 		int money = GameState.sPlayerMoney;
 		if (level == 20)
 		{
@@ -49,8 +54,10 @@ public class EndOfLevelTests : GameRun
 		}
 		Assert.Equal(Constants.CURRENT_UI_REWARD_CALC, GameState.sCurrentUI);
 		Wait(4);
-		// Full blood gives a life bonus of 100 percent, doubled.
-		Assert.Equal(money + CommonFunctions.CalcKillBonus(level, kills) + 200 + CommonFunctions.CalcStageBonus(level), GameState.sPlayerMoney);
+		// The life bonus is the blood left in percent, doubled from 30 percent on, which also
+		// brings a crystal more.
+		Assert.Equal(money + CommonFunctions.CalcKillBonus(level, kills) + (blood >= 30 ? 2 : 1) * blood + CommonFunctions.CalcStageBonus(level), GameState.sPlayerMoney);
+		Assert.Equal(crystal + CommonFunctions.CalcCrystalNum(level) + (blood >= 30 ? 1 : 0), GameState.sPlayerCrystal);
 		Tap(400, 240);
 		Wait(2);
 		Assert.Equal(level + 1, PlayerPrefs.GetInt("CurrentLevel"));

@@ -132,6 +132,24 @@ public class InPlayTests : GameRun
 		Assert.Equal(1, ms[2].GetBloodPercent());
 	}
 
+	[Fact]
+	public void LighteningExplosionsChainThroughWoundedMonsters()
+	{
+		PlayerPrefs.SetInt("DefaultGunDamageGrade", 110);
+		Fight(2);
+		Monster[] ms = Monsters(3);
+		MonsterFactory.sDontGenAnyMore = true;
+		// At 2 units from each other: one in the crosshair and the last two listed, nearly dead.
+		Monster a = ms[ms.Length - 2], b = ms[ms.Length - 1];
+		Place(ms[0], 0, 12); Place(a, 1, 13.73f); Place(b, 2, 12);
+		foreach (Monster m in new[] { a, b }) m.StartCoroutine(m.ApplyDamage(Blood(m) * 0.99f));
+		Equip("Gun_9");
+		Input.Press(new Vector2(X, Y));
+		Wait(0.1f);
+		Assert.True(ms[0].IsDead() && a.IsDead() && b.IsDead());
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Theory]
 	[InlineData(1, 0.1)]
 	[InlineData(11, 0.124)]	// 0.1 grows by 1 + 0.0214 a damage grade

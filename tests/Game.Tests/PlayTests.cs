@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -79,6 +80,16 @@ public class PlayTests : GameRun
 		Assert.False(GameState.sIsShowHelp || GameState.sIsPaused);
 		Wait(5);
 		Assert.True(GameState.sMonsterInfoAL.Count > monsters);
+	}
+
+	[Fact]
+	public void ABirthPointOffTheGroundIsPassedOverAndPlayGoesOn()
+	{
+		Fight(2);
+		GameObject.FindWithTag("MonsterBirthPosition").transform.position += new Vector3(1000, 0, 0);
+		// Frames run on another thread, so that a hang fails the test instead of stopping the run.
+		Assert.True(Task.Run(() => Wait(10)).Wait(60000));
+		Assert.NotEmpty(GameState.sMonsterInfoAL);
 	}
 
 	[Fact]
@@ -236,6 +247,8 @@ public class PlayTests : GameRun
 	public void LevelsRunTheirWavesAndBossLevelsEndWithOneBoss(int level, int waves, string boss)
 	{
 		Assert.Equal(waves, CommonFunctions.CalcLevelWaveAmount(level));
+		// Past level 360 the largest wave still grows.
+		Assert.True(CommonFunctions.CalcMostOneWaveMonsters(360 + level) >= CommonFunctions.CalcMostOneWaveMonsters(360));
 		PlayerPrefs.SetInt("PlayerDodgeLevel", 60);
 		Fight(level);
 		// The player clears the field every second and notes the bosses, till 3 s after the end.

@@ -8,10 +8,12 @@ public class SpawnerTests : GameRun
 	{
 		Engine.Start("LoadingScene");
 		Wait(2);
-		// A spawner of its own in the level scene, pooling two copies of the level's first monster.
+		// A spawner of its own in the level scene, pooling two copies of the level's first monster
+		// and one of the gun's bullet.
 		GameObject prefab = GameState.sMonsterFactory.mFirstMonster;
+		GameObject bulletPrefab = GameObject.FindWithTag("HandContainer").transform.FindChild("Hand/Gun_2_0").GetComponent<Gun>().mBulletPrefab;
 		Spawner spawner = new GameObject("TestSpawner").AddComponent<Spawner>();
-		spawner.mSceneCaches = new[] { new ObjectCache { prefab = prefab, cacheSize = 2 } };
+		spawner.mSceneCaches = new[] { new ObjectCache { prefab = prefab, cacheSize = 2 }, new ObjectCache { prefab = bulletPrefab, cacheSize = 1 } };
 		spawner.mSharedCaches = new ObjectCache[0];
 		spawner.Init();
 		GameState.sMonsterInfoAL.Clear();
@@ -38,5 +40,15 @@ public class SpawnerTests : GameRun
 		Assert.Same(b, Spawner.Spawn(prefab, Vector3.zero, Quaternion.identity));
 		Assert.True(b.active);
 		Assert.Equal(2, GameState.sMonsterInfoAL.Count);
+
+		// A reused bullet has its whole range again: 60 units, 50 of them flown before.
+		Vector3 sky = new Vector3(0, 200, 0);
+		SimpleBullet bullet = Spawner.Spawn(bulletPrefab, sky, Quaternion.identity).GetComponent<SimpleBullet>();
+		bullet.dist = 60;
+		Wait(1);
+		Spawner.Destroy(bullet.gameObject);
+		Assert.Same(bullet.gameObject, Spawner.Spawn(bulletPrefab, sky, Quaternion.identity));
+		Wait(0.5f);
+		Assert.True(bullet.gameObject.active);
 	}
 }
