@@ -20,9 +20,12 @@ public class EndOfLevelTests : GameRun
 	{
 		Tap(651, 416);
 		Wait(0.5f);
-		// This seed draws no dodge.
-		UnityEngine.Random.seed = 1;
-		if (damage > 0) GameState.sPlayerDamage.ApplyDamage(damage, Vector3.forward);
+		if (damage > 0)
+		{
+			// This seed draws no dodge.
+			UnityEngine.Random.seed = 1;
+			GameState.sPlayerDamage.ApplyDamage(damage, Vector3.forward);
+		}
 		int kills = 0;
 		for (int i = 0; i < 5000 && GameState.sCurrentUI == Constants.CURRENT_UI_PLAYING; i++)
 		{
