@@ -29,7 +29,7 @@ public class UIRedPoints : MonoBehaviour
 	{
 		float MaxZPosition = default(float);
 		GameObject[] MonsterBirthPosition = GameObject.FindGameObjectsWithTag("MonsterBirthPosition");
-		MaxZPosition = 0f;
+		MaxZPosition = float.NegativeInfinity;
 		{
 			GameObject monsterBirthPosition;
 			foreach (GameObject monsterBirthPosition_loopVariable in MonsterBirthPosition)
