@@ -199,12 +199,11 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody r in Engine.Live<Rigidbody>()) r.Step(dt);
 			List<Collider> all = Colliders();
-			List<Collider> solid = all.FindAll(c => !c.isTrigger && !ReferenceEquals(c.attachedRigidbody, null));
-			Separate(solid);
 			int n = all.Count;
 			Bounds[] bounds = new Bounds[n];
 			Rigidbody[] bodies = new Rigidbody[n];
 			for (int i = 0; i < n; i++) { bounds[i] = all[i].bounds; bodies[i] = all[i].attachedRigidbody; }
+			Separate(all, bounds, bodies);
 			HashSet<long> now = new HashSet<long>();
 			List<KeyValuePair<Collider, Collider>> pairs = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < n; i++)
@@ -248,15 +247,15 @@ namespace UnityEngine
 		}
 		const float kSlop = 1e-4f;
 
-		/// <summary>Pushes each overlapping pair of these colliders (of different rigidbodies) apart
-		/// along x or z, whichever they go less deep into each other on, by half the depth each; a
-		/// push can make a new overlap with a third, so passes go on while any pair was pushed.</summary>
-		static void Separate(List<Collider> solid)
+		/// <summary>Pushes each overlapping pair of the non-trigger colliders (of different
+		/// rigidbodies) apart along x or z, whichever they go less deep into each other on, by half
+		/// the depth each, and moves the bounds with them; a push can make a new overlap with a
+		/// third, so passes go on while any pair was pushed.</summary>
+		static void Separate(List<Collider> all, Bounds[] bounds, Rigidbody[] bodies)
 		{
-			int n = solid.Count;
-			Bounds[] bounds = new Bounds[n];
-			Rigidbody[] bodies = new Rigidbody[n];
-			for (int i = 0; i < n; i++) { bounds[i] = solid[i].bounds; bodies[i] = solid[i].attachedRigidbody; }
+			int n = all.Count;
+			bool[] solid = new bool[n];
+			for (int i = 0; i < n; i++) solid[i] = !all[i].isTrigger && !ReferenceEquals(bodies[i], null);
 			bool pushed = true;
 			for (int pass = 0; pass < 10 && pushed; pass++)
 			{
@@ -264,7 +263,7 @@ namespace UnityEngine
 				for (int i = 0; i < n; i++)
 					for (int j = i + 1; j < n; j++)
 					{
-						if (ReferenceEquals(bodies[i], bodies[j]) || !Overlap(bounds[i], bounds[j])) continue;
+						if (!solid[i] || !solid[j] || ReferenceEquals(bodies[i], bodies[j]) || !Overlap(bounds[i], bounds[j])) continue;
 						Vector3 depth = Depth(bounds[i], bounds[j]), from = bounds[j].center - bounds[i].center;
 						Vector3 push = depth.x <= depth.z ? new Vector3(from.x < 0 ? -depth.x : depth.x, 0, 0) : new Vector3(0, 0, from.z < 0 ? -depth.z : depth.z);
 						Move(bodies[i], push * -0.5f, bodies, bounds);
