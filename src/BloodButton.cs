@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -25,12 +24,12 @@ public class BloodButton : MonoBehaviour
 	public virtual void InitForScene()
 	{
 		mProgressBar = (UISlider)transform.Find("ProgressBar").GetComponent(typeof(UISlider));
-		mNumLabel.text = RuntimeServices.op_Addition(GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX], string.Empty);
+		mNumLabel.text = GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] + string.Empty;
 	}
 
 	public virtual void UpdateNumLabel()
 	{
-		mNumLabel.text = RuntimeServices.op_Addition(GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX], string.Empty);
+		mNumLabel.text = GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] + string.Empty;
 	}
 
 	/// <summary>
@@ -49,7 +48,7 @@ public class BloodButton : MonoBehaviour
 			{
 				GameState.sSoundPlayer.PlayShortSound(GameState.sSoundPlayer.mAddBlood, 1f);
 				GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] = GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] - 1;
-				mNumLabel.text = RuntimeServices.op_Addition(GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX], string.Empty);
+				mNumLabel.text = GameState.sAssistanceNums[Constants.ASSISTANCE_BLOOD_INDEX] + string.Empty;
 				mProgressBar.sliderValue = 0f;
 				mShining.SetActiveRecursively(false);
 				StartCoroutine(myUpdate());

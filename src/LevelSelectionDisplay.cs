@@ -162,15 +162,8 @@ public class LevelSelectionDisplay : MonoBehaviour
 		{
 			for (int i = 0; i < sceneTextureAL.Count; i++)
 			{
-				object item = sceneTextureAL[i];
-				// The lists are untyped ArrayLists, so each item is coerced to GUITexture before
-				// use.
-				if (!(item is GUITexture))
-				{
-					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
-				}
-				GUITexture texture = (GUITexture)item;
-				if (texture.HitTest((Vector3)Input.GetTouch(0).position))
+				GUITexture texture = (GUITexture)sceneTextureAL[i];
+				if (texture.HitTest(Input.GetTouch(0).position))
 				{
 					if (i == sceneTextureAL.Count - 2)
 					{
@@ -214,13 +207,8 @@ public class LevelSelectionDisplay : MonoBehaviour
 		{
 			for (int i = 0; i < levelTextureAL.Count; i++)
 			{
-				object item = levelTextureAL[i];
-				if (!(item is GUITexture))
-				{
-					item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
-				}
-				GUITexture texture = (GUITexture)item;
-				if (texture.HitTest((Vector3)Input.GetTouch(0).position))
+				GUITexture texture = (GUITexture)levelTextureAL[i];
+				if (texture.HitTest(Input.GetTouch(0).position))
 				{
 					SetSceneTextureState(false);
 					SetLevelTextureState(false);
@@ -260,12 +248,7 @@ public class LevelSelectionDisplay : MonoBehaviour
 		}
 		for (int i = 0; i < sceneTextureAL.Count; i++)
 		{
-			object item = sceneTextureAL[i];
-			if (!(item is GUITexture))
-			{
-				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
-			}
-			GUITexture texture = (GUITexture)item;
+			GUITexture texture = (GUITexture)sceneTextureAL[i];
 			if (texture.HitTest(Input.mousePosition))
 			{
 				if (i == sceneTextureAL.Count - 2)
@@ -303,12 +286,7 @@ public class LevelSelectionDisplay : MonoBehaviour
 		}
 		for (int i = 0; i < levelTextureAL.Count; i++)
 		{
-			object item = levelTextureAL[i];
-			if (!(item is GUITexture))
-			{
-				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
-			}
-			GUITexture texture = (GUITexture)item;
+			GUITexture texture = (GUITexture)levelTextureAL[i];
 			if (texture.HitTest(Input.mousePosition))
 			{
 				SetSceneTextureState(false);
@@ -328,22 +306,12 @@ public class LevelSelectionDisplay : MonoBehaviour
 	{
 		for (int i = 0; i < sceneTextureAL.Count; i++)
 		{
-			object sceneItem = sceneTextureAL[i];
-			if (!(sceneItem is GUITexture))
-			{
-				sceneItem = Boo.Lang.Runtime.RuntimeServices.Coerce(sceneItem, typeof(GUITexture));
-			}
-			GUITexture sceneTexture = (GUITexture)sceneItem;
+			GUITexture sceneTexture = (GUITexture)sceneTextureAL[i];
 			sceneTexture.enabled = false;
 		}
 		for (int j = 0; j < levelTextureAL.Count; j++)
 		{
-			object levelItem = levelTextureAL[j];
-			if (!(levelItem is GUITexture))
-			{
-				levelItem = Boo.Lang.Runtime.RuntimeServices.Coerce(levelItem, typeof(GUITexture));
-			}
-			GUITexture levelTexture = (GUITexture)levelItem;
+			GUITexture levelTexture = (GUITexture)levelTextureAL[j];
 			levelTexture.enabled = true;
 		}
 		isShowingLevel = true;
@@ -356,8 +324,7 @@ public class LevelSelectionDisplay : MonoBehaviour
 	public virtual string ConverIdToName(int i)
 	{
 		string result = null;
-		int sceneGroup = (i + 1) / 5;
-		int groupId = sceneGroup;
+		int groupId = (i + 1) / 5;
 		if (groupId == 1)
 		{
 			result = "1";
@@ -377,12 +344,7 @@ public class LevelSelectionDisplay : MonoBehaviour
 	{
 		for (int i = 0; i < levelTextureAL.Count; i++)
 		{
-			object item = levelTextureAL[i];
-			if (!(item is GUITexture))
-			{
-				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
-			}
-			GUITexture texture = (GUITexture)item;
+			GUITexture texture = (GUITexture)levelTextureAL[i];
 			texture.enabled = enabled;
 		}
 	}
@@ -391,12 +353,7 @@ public class LevelSelectionDisplay : MonoBehaviour
 	{
 		for (int i = 0; i < sceneTextureAL.Count; i++)
 		{
-			object item = sceneTextureAL[i];
-			if (!(item is GUITexture))
-			{
-				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(GUITexture));
-			}
-			GUITexture texture = (GUITexture)item;
+			GUITexture texture = (GUITexture)sceneTextureAL[i];
 			texture.enabled = enabled;
 		}
 	}

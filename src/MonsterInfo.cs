@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang;
-using UnityScript.Lang;
 
 
 /// <summary>
