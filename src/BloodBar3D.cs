@@ -40,25 +40,19 @@ public class BloodBar3D : MonoBehaviour {
             // The bar follows the parent in X and Z and floats mBarPositionY above it.
             Vector3 position = transform.parent.position;
 
-            float tempX;
             Vector3 newPosition;
 
-            tempX = position.x;
             newPosition = transform.position;
 
-            newPosition.x = tempX;
+            newPosition.x = position.x;
             transform.position = newPosition;
 
-            float tempZ;
-            tempZ = position.z;
             newPosition = transform.position;
-            newPosition.z = tempZ;
+            newPosition.z = position.z;
             transform.position = newPosition;
 
-            float tempP;
-            tempP = position.y + mBarPositionY;
             newPosition = transform.position;
-            newPosition.y = tempP;
+            newPosition.y = position.y + mBarPositionY;
             transform.position = newPosition;
 
         }

@@ -62,10 +62,10 @@ public class BloodBars : MonoBehaviour
 			for(int i = 0; i < mMonsterBloodBars.Length; i++)
 			{
 				UIBloodBar theBloodBar = mMonsterBloodBars[i];
-				string condition = theBloodBar.GetMonsterName();
+				string barMonsterName = theBloodBar.GetMonsterName();
 				// success is always true here, so this looks for a bar already in use for the same
 				// name. Monsters that share a name therefore share one bar.
-				if(monsterName == condition && InUse[i] == success)
+				if(monsterName == barMonsterName && InUse[i] == success)
 				{
 					//show again
 					theBloodBar = mMonsterBloodBars[i];

@@ -160,13 +160,13 @@ public class GameOverShower : MonoBehaviour {
 			return false;
 		// Phases 0 and 3 match TouchPhase Began and Ended; a retry needs both after the banner
 		// finishes.
-		if(touchphase == 0)
+		if(touchphase == (int)TouchPhase.Began)
 		{
 			mHasBegan = true;
 			return true;
 		}
 		
-		if(touchphase == 3)
+		if(touchphase == (int)TouchPhase.Ended)
 		{
 			if(mHasBegan == true)
 			{

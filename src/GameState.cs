@@ -29,7 +29,7 @@ public class GameState : MonoBehaviour
     public static int sPlayerCrystal = 0;
 
 	[System.NonSerialized]
-	public static float delay=0;
+	public static float sUnderAttackClearTimer=0;
 
 	/// <summary>
 	/// Seconds the level has spent with spawning finished and no monsters left; EndGame fires once
@@ -350,7 +350,7 @@ public class GameState : MonoBehaviour
 	public static float sStageBonusForBoss=0;
 
 	[System.NonSerialized]
-	public static int sShowADState=0;
+	public static int sShowADState=Constants.AD_NOT_SHOWING;
 
 	public GameState()
 	{
@@ -461,7 +461,7 @@ public class GameState : MonoBehaviour
 
         sDamegeTimeUpdateIndex=0;
 
-		sShowADState=0;
+		sShowADState=Constants.AD_NOT_SHOWING;
 		// Level-end and attack checks run in this coroutine, not in Update, at roughly 0.1 to 0.2
 		// second steps.
 		StartCoroutine_Auto(myUpdate());
@@ -472,12 +472,11 @@ public class GameState : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Writes only the saved value; the parameter hides the static field of the same name, so the
-	/// field stays unchanged.
+	/// Writes only the saved value; sBigLevel itself stays unchanged.
 	/// </summary>
-	public static void SetBigLevel(int sBigLevel)
+	public static void SetBigLevel(int bigLevel)
 	{
-		PlayerPrefs.SetInt("BigLevel",sBigLevel);
+		PlayerPrefs.SetInt("BigLevel",bigLevel);
 	}
 
 	public static int GetBigLevel()
@@ -582,13 +581,13 @@ public class GameState : MonoBehaviour
 				continue;
 			}
 
-			delay+=mUpdateInterval;
-			if(delay>0.1f)
+			sUnderAttackClearTimer+=mUpdateInterval;
+			if(sUnderAttackClearTimer>0.1f)
 			{
 			    // Clears the attack flag once more than 0.1 s has passed since it was last
 			    // cleared, so one hit keeps it set for only about one or two passes.
 			    sIsUnderAttack=false;
-				delay=0;
+				sUnderAttackClearTimer=0;
 
 			}
 

@@ -77,7 +77,7 @@ public class HelpShower : MonoBehaviour {
 	private int mIndex;
 	
 	private float mStartTime;
-	private int count;
+	private int mThumbStepCount;
 	
 	private float mThumbEachFrameChange;
 	private float mthumbBeginX;
@@ -242,7 +242,7 @@ public class HelpShower : MonoBehaviour {
 				// left arrow, and that x is kept as the origin of the wave.
 				if (mStartTime == 0) {
 					mStartTime = Time.realtimeSinceStartup;
-					count = 0;
+					mThumbStepCount = 0;
 					mThumbRect.x = mLeftRect.x + mLeft.pixelInset.width * mScaleWidth;
 					mThumbRect.y = mLeftRect.y;
 					mthumbBeginX = mThumbRect.x;
@@ -253,19 +253,19 @@ public class HelpShower : MonoBehaviour {
 				// keeps it moving while timeScale is 0.
 				if (Time.realtimeSinceStartup - mStartTime >= 0.0085f) {
 					mStartTime = Time.realtimeSinceStartup;
-					count ++; 
-					if (count <= 160) {
+					mThumbStepCount ++; 
+					if (mThumbStepCount <= 160) {
 						// The vertical offset follows a cosine of the distance travelled. Dividing
 						// by 160 steps and multiplying by 2*3.14 gives one full wave over the
 						// rightward sweep, and the wave runs backward on the return.
 						mThumbRect.y = mThumbRect.y + Mathf.Cos ((mThumbRect.x - mthumbBeginX)/(mThumbEachFrameChange * 160)*2*3.14f);
 						mThumbRect.x = mThumbRect.x + mThumbEachFrameChange;
-					} else if (count <= 320) {
+					} else if (mThumbStepCount <= 320) {
 						mThumbRect.y = mThumbRect.y + Mathf.Cos ((mThumbRect.x - mthumbBeginX)/(mThumbEachFrameChange * 160)*2*3.14f);
 						mThumbRect.x = mThumbRect.x - mThumbEachFrameChange;
 					} else {
 						mStartTime = 0;
-						count = 0;
+						mThumbStepCount = 0;
 					}
 				}
 			}
@@ -370,8 +370,8 @@ public class HelpShower : MonoBehaviour {
 		if (GameState.sIsShowHelp && mHelpShowFinished) {
 			// While a tip is open and clickable, every touch is reported as handled so it does not
 			// reach the game. Only touch end (phase 3) closes the tip.
-			if (touchPhase == 0) return true; // began
-			else if (touchPhase == 3) { // touch end
+			if (touchPhase == (int)TouchPhase.Began) return true; // began
+			else if (touchPhase == (int)TouchPhase.Ended) { // touch end
 				if (mIndex <= 5) mContinueClickFunc();
 				else if (mIndex == Constants.SHOW_EQUIP_GUN_HELP || mIndex == Constants.SHOW_GUN_TIME_HELP
 					|| mIndex == Constants.SHOW_QUICKLY_MONSTER || mIndex == Constants.SHOW_TIP_OF_BOMB) mHelpShareClickFunc();

@@ -18,13 +18,12 @@ public class LaserBullet : MonoBehaviour
 		mTimer += Time.deltaTime;
 		// Texture scale shrinks from 1 to 0 over the lifetime; for example, it is 0.5 at 0.3
 		// seconds.
-		float dist = 1f - mTimer / mLifeTime;
-		if (!(dist > 0f))
+		float textureScale = 1f - mTimer / mLifeTime;
+		if (!(textureScale > 0f))
 		{
 			UnityEngine.Object.Destroy(transform.gameObject);
 			return;
 		}
-		float distScale = dist;
-		renderer.material.mainTextureScale = new Vector2(distScale, 1f);
+		renderer.material.mainTextureScale = new Vector2(textureScale, 1f);
 	}
 }

@@ -115,16 +115,16 @@ public class PauseUIShower : MonoBehaviour
 	/// </summary>
 	public virtual void Init()
 	{
-		mScale = (float)Screen.width * 1f / 800f;
-		mThreeButtonBgRect = new Rect(((float)Screen.width - mThreeButtonBg.pixelInset.width * mScale) / 2f, ((float)Screen.height - mThreeButtonBg.pixelInset.height * mScale) / 2f, mThreeButtonBg.pixelInset.width * mScale, mThreeButtonBg.pixelInset.height * mScale);
+		mScale = Screen.width * 1f / 800f;
+		mThreeButtonBgRect = new Rect((Screen.width - mThreeButtonBg.pixelInset.width * mScale) / 2f, (Screen.height - mThreeButtonBg.pixelInset.height * mScale) / 2f, mThreeButtonBg.pixelInset.width * mScale, mThreeButtonBg.pixelInset.height * mScale);
 		mPauseBgRect = new Rect(0f, 0f, Screen.width, Screen.height);
 		// Home sits inside the left edge of the three-button panel by 0.6/11.4 of the panel width;
 		// Continue mirrors this inset from the right edge, Restart is centred on screen.
-		mHomeRect = new Rect(((float)Screen.width - mThreeButtonBg.pixelInset.width * mScale) / 2f + mThreeButtonBg.pixelInset.width * mScale * 0.6f / 11.4f, ((float)Screen.height - mHome.pixelInset.height * mScale) / 2f, mHome.pixelInset.width * mScale, mHome.pixelInset.height * mScale);
-		mRestarRect = new Rect(((float)Screen.width - mRestar.pixelInset.width * mScale) / 2f, ((float)Screen.height - mRestar.pixelInset.height * mScale) / 2f, mRestar.pixelInset.width * mScale, mRestar.pixelInset.height * mScale);
+		mHomeRect = new Rect((Screen.width - mThreeButtonBg.pixelInset.width * mScale) / 2f + mThreeButtonBg.pixelInset.width * mScale * 0.6f / 11.4f, (Screen.height - mHome.pixelInset.height * mScale) / 2f, mHome.pixelInset.width * mScale, mHome.pixelInset.height * mScale);
+		mRestarRect = new Rect((Screen.width - mRestar.pixelInset.width * mScale) / 2f, (Screen.height - mRestar.pixelInset.height * mScale) / 2f, mRestar.pixelInset.width * mScale, mRestar.pixelInset.height * mScale);
 		// Right edge of the panel, minus the same 0.6/11.4 margin, minus Continue's own width, so
 		// Continue's right side lines up with the mirrored margin.
-		mContinueButtonRect = new Rect(((float)Screen.width - mThreeButtonBg.pixelInset.width * mScale) / 2f + mThreeButtonBg.pixelInset.width * mScale - mThreeButtonBg.pixelInset.width * mScale * 0.6f / 11.4f - mContinue.pixelInset.width * mScale, ((float)Screen.height - mContinue.pixelInset.height * mScale) / 2f, mContinue.pixelInset.width * mScale, mContinue.pixelInset.height * mScale);
+		mContinueButtonRect = new Rect((Screen.width - mThreeButtonBg.pixelInset.width * mScale) / 2f + mThreeButtonBg.pixelInset.width * mScale - mThreeButtonBg.pixelInset.width * mScale * 0.6f / 11.4f - mContinue.pixelInset.width * mScale, (Screen.height - mContinue.pixelInset.height * mScale) / 2f, mContinue.pixelInset.width * mScale, mContinue.pixelInset.height * mScale);
 		// Init must run before OnClick or myOnGUI, since both dereference these ClickableTextures
 		// without a null check.
 		mHomeClickableTexture = new ClickableTexture(mHomeRect, mHome.texture, mHomePressed.texture, null, null, null, 0f, mHomeButtonOnClickFunc);
@@ -208,56 +208,51 @@ public class PauseUIShower : MonoBehaviour
 		{
 			return;
 		}
-		float num;
-		Rect position;
-		float num2;
-		Rect position2;
-		float num3;
-		Rect position3;
-		float num4;
-		Rect position4;
-		float num5;
-		Rect position5;
+		float rightStartFill;
+		Rect rightStartRect;
+		float bottomFill;
+		Rect bottomRect;
+		float leftFill;
+		Rect leftRect;
+		float topFill;
+		Rect topRect;
+		float rightEndFill;
+		Rect rightEndRect;
 		if (!(CurrentProgress <= 0f))
 		{
-			num = 0f;
 			// Each piece's fraction is clamped to 1 once its span is past, e.g. progress 0.5 gives
 			// the bottom full and the left at (0.5-0.375)/0.25 = 0.5.
-			num = ((!(CurrentProgress <= 0.125f)) ? 1f : (CurrentProgress / 0.125f));
-			position = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.8f, outLineRect.y + outLine.pixelInset.height * mScale * 0.52f, outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.height * mScale * 0.48f * num);
-			Graphics.DrawTexture(position, outLine.texture, new Rect(0.8f, 0.48f * (1f - num), 0.2f, 0.48f * num), 0, 0, 0, 0);
+			rightStartFill = ((!(CurrentProgress <= 0.125f)) ? 1f : (CurrentProgress / 0.125f));
+			rightStartRect = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.8f, outLineRect.y + outLine.pixelInset.height * mScale * 0.52f, outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.height * mScale * 0.48f * rightStartFill);
+			Graphics.DrawTexture(rightStartRect, outLine.texture, new Rect(0.8f, 0.48f * (1f - rightStartFill), 0.2f, 0.48f * rightStartFill), 0, 0, 0, 0);
 		}
 		if (!(CurrentProgress <= 0.125f))
 		{
-			num2 = 0f;
-			num2 = ((!(CurrentProgress <= 0.375f)) ? 1f : ((CurrentProgress - 0.125f) / 0.25f));
-			position2 = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.8f * (1f - num2), outLineRect.y + outLine.pixelInset.height * mScale * 0.8f, outLine.pixelInset.width * mScale * 0.8f * num2, outLine.pixelInset.height * mScale * 0.2f);
-			Graphics.DrawTexture(position2, outLine.texture, new Rect(0.8f * (1f - num2), 0f, num2 * 0.8f, 0.2f), 0, 0, 0, 0);
+			bottomFill = ((!(CurrentProgress <= 0.375f)) ? 1f : ((CurrentProgress - 0.125f) / 0.25f));
+			bottomRect = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.8f * (1f - bottomFill), outLineRect.y + outLine.pixelInset.height * mScale * 0.8f, outLine.pixelInset.width * mScale * 0.8f * bottomFill, outLine.pixelInset.height * mScale * 0.2f);
+			Graphics.DrawTexture(bottomRect, outLine.texture, new Rect(0.8f * (1f - bottomFill), 0f, bottomFill * 0.8f, 0.2f), 0, 0, 0, 0);
 		}
 		if (!(CurrentProgress <= 0.375f))
 		{
-			num3 = 0f;
-			num3 = ((!(CurrentProgress <= 0.625f)) ? 1f : ((CurrentProgress - 0.375f) / 0.25f));
-			position3 = new Rect(outLineRect.x, outLineRect.y + outLine.pixelInset.height * mScale * 0.8f * (1f - num3), outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.height * mScale * 0.8f * num3);
-			Graphics.DrawTexture(position3, outLine.texture, new Rect(0f, 0.2f, 0.2f, num3 * 0.8f), 0, 0, 0, 0);
+			leftFill = ((!(CurrentProgress <= 0.625f)) ? 1f : ((CurrentProgress - 0.375f) / 0.25f));
+			leftRect = new Rect(outLineRect.x, outLineRect.y + outLine.pixelInset.height * mScale * 0.8f * (1f - leftFill), outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.height * mScale * 0.8f * leftFill);
+			Graphics.DrawTexture(leftRect, outLine.texture, new Rect(0f, 0.2f, 0.2f, leftFill * 0.8f), 0, 0, 0, 0);
 		}
 		if (!(CurrentProgress <= 0.625f))
 		{
-			num4 = 0f;
-			num4 = ((!(CurrentProgress <= 0.875f)) ? 1f : ((CurrentProgress - 0.625f) / 0.25f));
-			position4 = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.2f, outLineRect.y, outLine.pixelInset.width * mScale * 0.8f * num4, outLine.pixelInset.height * mScale * 0.2f);
-			Graphics.DrawTexture(position4, outLine.texture, new Rect(0.2f, 0.8f, 0.8f * num4, 0.2f), 0, 0, 0, 0);
+			topFill = ((!(CurrentProgress <= 0.875f)) ? 1f : ((CurrentProgress - 0.625f) / 0.25f));
+			topRect = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.2f, outLineRect.y, outLine.pixelInset.width * mScale * 0.8f * topFill, outLine.pixelInset.height * mScale * 0.2f);
+			Graphics.DrawTexture(topRect, outLine.texture, new Rect(0.2f, 0.8f, 0.8f * topFill, 0.2f), 0, 0, 0, 0);
 		}
 		if (!(CurrentProgress <= 0.875f))
 		{
-			num5 = 0f;
 			// This last fraction is not clamped, so progress above 1 grows this piece past its
 			// span.
-			num5 = (CurrentProgress - 0.875f) / 0.125f;
+			rightEndFill = (CurrentProgress - 0.875f) / 0.125f;
 			// Y offset uses the width, not the height, of the inset; on a non-square outline this
 			// piece starts at a different point.
-			position5 = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.8f, outLineRect.y + outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.height * mScale * 0.3f * num5);
-			Graphics.DrawTexture(position5, outLine.texture, new Rect(0.8f, 0.5f + 0.3f * (1f - num5), 0.2f, 0.3f * num5), 0, 0, 0, 0);
+			rightEndRect = new Rect(outLineRect.x + outLine.pixelInset.width * mScale * 0.8f, outLineRect.y + outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.width * mScale * 0.2f, outLine.pixelInset.height * mScale * 0.3f * rightEndFill);
+			Graphics.DrawTexture(rightEndRect, outLine.texture, new Rect(0.8f, 0.5f + 0.3f * (1f - rightEndFill), 0.2f, 0.3f * rightEndFill), 0, 0, 0, 0);
 		}
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class TelescopeEffect : MonoBehaviour
 {
-	private bool hasClicked = default(bool);
+	private bool hasClicked;
 	public GUITexture telescopeButton;
 	public virtual void Update()
 	{
@@ -14,7 +14,7 @@ public class TelescopeEffect : MonoBehaviour
 		}
 		// Only the first touch is tested, and only on the frame it begins, so holding a finger
 		// does not keep toggling.
-		if (Application.platform == RuntimePlatform.Android && Input.touchCount > 0 && Input.GetTouch(int.Parse("0")).phase == TouchPhase.Began && telescopeButton.HitTest(Input.GetTouch(int.Parse("0")).position))
+		if (Application.platform == RuntimePlatform.Android && Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began && telescopeButton.HitTest(Input.GetTouch(0).position))
 		{
 			CreateMagnificationEffect();
 		}
@@ -22,7 +22,7 @@ public class TelescopeEffect : MonoBehaviour
 
 	public virtual void CreateMagnificationEffect()
 	{
-		if (!(bool)hasClicked)
+		if (!hasClicked)
 		{
 			Camera.main.fieldOfView = 20f;
 			hasClicked = true;
