@@ -22,7 +22,7 @@ public class FireGun : ContinuousAttackGun
 		// 30 units. Each ray that hits applies damage, with no bullet or sparks.
 		for (int i = 0; i < 10; i++)
 		{
-			float length = UnityEngine.Random.Range(0f, 0.13f) * (float)Screen.width;
+			float length = UnityEngine.Random.Range(0f, 0.13f) * Screen.width;
 			float angle = UnityEngine.Random.Range(0, 360);
 			float x = length * Mathf.Sin(angle);
 			float y = length * Mathf.Cos(angle);

@@ -5,9 +5,8 @@ public class ForbiddenAreas : MonoBehaviour
 {
     public static void Init()
     {
-        GameObject[] forbiddenAreas = null;
         // Finds only active tagged objects; Unity throws if the tag is undefined.
-        forbiddenAreas = GameObject.FindGameObjectsWithTag("ForbiddenArea");
+        GameObject[] forbiddenAreas = GameObject.FindGameObjectsWithTag("ForbiddenArea");
 
         foreach (GameObject fa in forbiddenAreas){
 			

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -67,7 +66,7 @@ public class LogoShower : MonoBehaviour
 
 	private float mStartTime;
 
-	private int count;
+	private int mStep;
 
 	public AudioClip mLogoMusic;
 
@@ -90,7 +89,7 @@ public class LogoShower : MonoBehaviour
 		PlayerPrefs.SetInt("ExitUnityActivity", 1);
 		PlayerPrefs.Save();
 		mScale = Screen.width * 1f / 800f;
-		mBgRect = new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height);
+		mBgRect = new Rect(0, 0, Screen.width, Screen.height);
 		mLineRect = new Rect(0 - mLine.pixelInset.width * mScale, Screen.height / 12.7f * 4.45f - mLine.pixelInset.height * mScale / 2, mLine.pixelInset.width * mScale, mLine.pixelInset.height * mScale);
 		mLineStartX = 0 - mLine.pixelInset.width * mScale;
 		mLineEndX = (Screen.width - mLine.pixelInset.width * mScale) / 2;
@@ -117,11 +116,11 @@ public class LogoShower : MonoBehaviour
 	{
 		// Only a stored value of 0 pauses the animation; 1 does nothing here.
 		int pauseState = PlayerPrefs.GetInt("onpause_or_onresume", 0);
-		if (pauseState == 0)
+		if (pauseState == Constants.PAUSE)
 		{
 			PauseLogoAnim();
 		}
-		else if (pauseState == 1)
+		else if (pauseState == Constants.RESUME)
 		{
 		}
 	}
@@ -162,7 +161,7 @@ public class LogoShower : MonoBehaviour
 		if (mStartTime == 0)
 		{
 			mStartTime = Time.time;
-			count = 0;
+			mStep = 0;
 		}
 		if (mIsPaused)
 		{
@@ -177,48 +176,48 @@ public class LogoShower : MonoBehaviour
 		if (!(Time.time - mStartTime < 0.032f))
 		{
 			mStartTime = Time.time;
-			count++;
-			if (count == 1)
+			mStep++;
+			if (mStep == 1)
 			{
 				mLogoAudioSource.Play();
 				mIsLogoAudioPlaying = true;
 			}
-			if (count >= 9 && count <= 14)
+			if (mStep >= 9 && mStep <= 14)
 			{
 				// Line fades by 0.2 per step from step 9, reaching 0 at step 13; step 14 gives
 				// -0.2.
-				mLineAlpha = 1 - (count - 8) * 0.2f;
+				mLineAlpha = 1 - (mStep - 8) * 0.2f;
 			}
-			if (count >= 2 && count <= 9)
+			if (mStep >= 2 && mStep <= 9)
 			{
 				mLineRect.x = mLineRect.x + mLineXEachFrameChange;
 			}
-			if (count >= 29 && !(mLorratiaAlpha > 1))
+			if (mStep >= 29 && !(mLorratiaAlpha > 1))
 			{
 				// About 1/29 per step; the check happens before adding, so alpha can end slightly
 				// above 1.
 				mLorratiaAlpha += 0.03448276f;
 			}
-			if (count >= 46 && !(mGameAlpha > 1))
+			if (mStep >= 46 && !(mGameAlpha > 1))
 			{
 				// About 1/17 per step, reaching full after roughly 17 steps.
 				mGameAlpha += 0.05882353f;
 			}
-			if (count >= 62 && count <= 78)
+			if (mStep >= 62 && mStep <= 78)
 			{
 				if (!(mLorraTiaShineAlpha > 1f))
 				{
 					mLorraTiaShineAlpha += 0.05882353f;
 				}
 			}
-			else if (count >= 78 && !(mLorraTiaShineAlpha < 0))
+			else if (mStep >= 78 && !(mLorraTiaShineAlpha < 0))
 			{
 				// Fades out in about 9 steps once the shine has peaked.
 				mLorraTiaShineAlpha -= 0.11111111f;
 			}
 			// The flag makes the scene load happen only once even if Update runs again at this
 			// step.
-			if (count == 125 && !mIsLoadingNextScene)
+			if (mStep == 125 && !mIsLoadingNextScene)
 			{
 				mIsLogoAudioPlaying = false;
 				mIsLogoAudioFinished = true;
@@ -231,42 +230,42 @@ public class LogoShower : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.DrawTexture(mBgRect, mBg.texture);
-		GUI.color = new Color((float)1, (float)1, (float)1, mLineAlpha);
+		GUI.color = new Color(1, 1, 1, mLineAlpha);
 		GUI.DrawTexture(mLineRect, mLine.texture);
-		GUI.color = new Color((float)1, (float)1, (float)1, (float)1);
+		GUI.color = new Color(1, 1, 1, 1);
 		// Steps 12..15 show frames D1..D4, then D5 stays from step 16 on.
-		if (count == 12)
+		if (mStep == 12)
 		{
 			GUI.DrawTexture(mDRect, mLorraTiaD1.texture);
 		}
-		else if (count == 13)
+		else if (mStep == 13)
 		{
 			GUI.DrawTexture(mDRect, mLorraTiaD2.texture);
 		}
-		else if (count == 14)
+		else if (mStep == 14)
 		{
 			GUI.DrawTexture(mDRect, mLorraTiaD3.texture);
 		}
-		else if (count == 15)
+		else if (mStep == 15)
 		{
 			GUI.DrawTexture(mDRect, mLorraTiaD4.texture);
 		}
-		else if (count >= 16)
+		else if (mStep >= 16)
 		{
 			GUI.DrawTexture(mDRect, mLorraTiaD5.texture);
 		}
-		GUI.color = new Color((float)1, (float)1, (float)1, mLorratiaAlpha);
+		GUI.color = new Color(1, 1, 1, mLorratiaAlpha);
 		GUI.DrawTexture(mLorraTiaRect, mLorraTia.texture);
-		GUI.color = new Color((float)1, (float)1, (float)1, (float)1);
-		GUI.color = new Color((float)1, (float)1, (float)1, mGameAlpha);
+		GUI.color = new Color(1, 1, 1, 1);
+		GUI.color = new Color(1, 1, 1, mGameAlpha);
 		GUI.DrawTexture(mGameRect, mGame.texture);
-		GUI.color = new Color((float)1, (float)1, (float)1, (float)1);
+		GUI.color = new Color(1, 1, 1, 1);
 		// All three shine overlays share one alpha so they flash together.
-		GUI.color = new Color((float)1, (float)1, (float)1, mLorraTiaShineAlpha);
+		GUI.color = new Color(1, 1, 1, mLorraTiaShineAlpha);
 		GUI.DrawTexture(mDShineRect, mLorraTiaDShine.texture);
 		GUI.DrawTexture(mLorraTiaShineRect, mLorraTiaShine.texture);
 		GUI.DrawTexture(mGameShineRect, mGameShine.texture);
-		GUI.color = new Color((float)1, (float)1, (float)1, (float)1);
+		GUI.color = new Color(1, 1, 1, 1);
 	}
 
 	public virtual void Main()

@@ -255,7 +255,7 @@ public class MonsterFactory : MonoBehaviour
 				{
 					// Live monsters are capped at 18. i only advances when a monster is started,
 					// so a full field delays the wave instead of shortening it.
-					if(GameState.sMonsterInfoAL.Count < 18)
+					if(GameState.sMonsterInfoAL.Count < Constants.MAX_MONSTERS)
 					{
 						String assistance = String.Empty;
 						float randomValue = Random.Range(0, 1.0f);
@@ -277,9 +277,8 @@ public class MonsterFactory : MonoBehaviour
 				
 				mMainThreadGenedMonsterAmount += waveAmount;
 				
-				float waitTime = 0;
 				
-				waitTime = CommonFunctions.CalcWaveWaitTime(waveAmount);
+				float waitTime = CommonFunctions.CalcWaveWaitTime(waveAmount);
 				
 				
 				mNextWaveTime = Time.time + waitTime;
@@ -449,47 +448,47 @@ public class MonsterFactory : MonoBehaviour
 	
 	public virtual IEnumerator GenADessertMonster(String assistance)
 	{
-		int genIdx = 3;
+		int kindAmount = 3;
 		
 		// More monster kinds unlock with level. Up to level 5 only the first kind spawns, levels
 		// 6–10 draw from two, and later levels from all three.
 		if(GameState.sCurrentLevel > 10)
-			genIdx = 3;
+			kindAmount = 3;
 		else if(GameState.sCurrentLevel > 5)
-			genIdx = 2;
+			kindAmount = 2;
 		else
-			genIdx = 1;
+			kindAmount = 1;
 		
 		// This returns the inner routine, and the caller's StartCoroutine runs it.
-		return InstantiateAMonster(mDessertMonsters[Random.Range(0, genIdx)], assistance);
+		return InstantiateAMonster(mDessertMonsters[Random.Range(0, kindAmount)], assistance);
 	}
 
 	public virtual void GenAForestMonster(String assistance)
 	{
-		int genIdx = 3;
+		int kindAmount = 3;
 		
 		if(GameState.sCurrentLevel > 60)
-			genIdx = 3;
+			kindAmount = 3;
 		else if(GameState.sCurrentLevel > 55)
-			genIdx = 2;
+			kindAmount = 2;
 		else
-			genIdx = 1;
+			kindAmount = 1;
 		
-		StartCoroutine(InstantiateAMonster(mForestMonsters[Random.Range(0, genIdx)], assistance));
+		StartCoroutine(InstantiateAMonster(mForestMonsters[Random.Range(0, kindAmount)], assistance));
 	}
 	
 	public virtual void GenANightMonster(String assistance)
 	{
-		int genIdx = 3;
+		int kindAmount = 3;
 		
 		if(GameState.sCurrentLevel > 110)
-			genIdx = 3;
+			kindAmount = 3;
 		else if(GameState.sCurrentLevel > 105)
-			genIdx = 2;
+			kindAmount = 2;
 		else
-			genIdx = 1;
+			kindAmount = 1;
 		
-		StartCoroutine(InstantiateAMonster(mNightMonsters[Random.Range(0, genIdx)], assistance));
+		StartCoroutine(InstantiateAMonster(mNightMonsters[Random.Range(0, kindAmount)], assistance));
 	}
 	
 	
@@ -651,29 +650,29 @@ public class MonsterGenInfo
 		// Each entry has the form "interval,amount,type", followed by up to two extra fields. An
 		// extra field containing "Assistance" is stored whole, and one containing "elite" sets
 		// mIsElite.
-		String[] tempArray = genInfoStr.Split(","[0]);
+		String[] fields = genInfoStr.Split(","[0]);
 		
-		mGenInterval = float.Parse(tempArray[0]);
-		mAmount = int.Parse(tempArray[1]);
-		mMonsterType = tempArray[2];
+		mGenInterval = float.Parse(fields[0]);
+		mAmount = int.Parse(fields[1]);
+		mMonsterType = fields[2];
 		
 		
-		if(tempArray.Length > 3)
-		if(tempArray[3].Contains("Assistance"))
+		if(fields.Length > 3)
+		if(fields[3].Contains("Assistance"))
 		{
-			mAssistance = tempArray[3];
+			mAssistance = fields[3];
 		}
-		else if(tempArray[3].Contains("elite"))
+		else if(fields[3].Contains("elite"))
 		{
 			mIsElite = true;
 		}
 		
-		if(tempArray.Length > 4)
-		if(tempArray[4].Contains("Assistance"))
+		if(fields.Length > 4)
+		if(fields[4].Contains("Assistance"))
 		{
-			mAssistance = tempArray[4];
+			mAssistance = fields[4];
 		}
-		else if(tempArray[4].Contains("elite"))
+		else if(fields[4].Contains("elite"))
 		{
 			mIsElite = true;
 		}

@@ -26,11 +26,11 @@ public class PNGAnimationSelfDestroy : PNGAnimationScript
         int index = (int)((Time.time - time) * fps);
         if (index >= totalCells)
         {
-            GameObject ParentObj = transform.gameObject;
+            GameObject objToDestroy = transform.gameObject;
             // When parented, the whole parent goes, taking this sprite and its siblings with it.
             if (transform.parent != null)
-                ParentObj = transform.parent.gameObject;
-            Spawner.Destroy(ParentObj);
+                objToDestroy = transform.parent.gameObject;
+            Spawner.Destroy(objToDestroy);
         }
         
     }

@@ -39,26 +39,26 @@ public class PicNumShower
 
 	private int mMinDigits;
 
-	private bool ga;
+	private bool mIsPicColumnsSet;
 
 	/// <summary>
-	/// ga is a per-instance field, so it is always false here and PIC_COLUMNS is always set to 10,
-	/// matching a strip of ten digit images 0 to 9.
+	/// mIsPicColumnsSet is a per-instance field, so it is always false here and PIC_COLUMNS is always
+	/// set to 10, matching a strip of ten digit images 0 to 9.
 	/// </summary>
 	public PicNumShower(Rect defaultRect, int defaultColumns, int alignType, GUITexture guiTexture)
 	{
-		if (!ga)
+		if (!mIsPicColumnsSet)
 		{
 			PIC_COLUMNS = 10;
-			ga = true;
+			mIsPicColumnsSet = true;
 		}
 		mDefaultRect = defaultRect;
 		mDefaultColumns = defaultColumns;
 		mGUITexture = guiTexture;
-		mDigitWidth = mGUITexture.pixelInset.width / (float)PIC_COLUMNS;
+		mDigitWidth = mGUITexture.pixelInset.width / PIC_COLUMNS;
 		mAlignType = alignType;
 		// Screen width of one drawn digit, e.g. a 90-wide rect with 3 columns gives 30 per digit.
-		mADigitWidth = mDefaultRect.width * 1f / (float)mDefaultColumns;
+		mADigitWidth = mDefaultRect.width * 1f / mDefaultColumns;
 		mSpace = 0f;
 		// -1 means no zero padding; only right alignment reads mMinDigits.
 		mMinDigits = -1;
@@ -66,17 +66,17 @@ public class PicNumShower
 
 	public PicNumShower(Rect defaultRect, int defaultColumns, int alignType, GUITexture guiTexture, int minDigits)
 	{
-		if (!ga)
+		if (!mIsPicColumnsSet)
 		{
 			PIC_COLUMNS = 10;
-			ga = true;
+			mIsPicColumnsSet = true;
 		}
 		mDefaultRect = defaultRect;
 		mDefaultColumns = defaultColumns;
 		mGUITexture = guiTexture;
-		mDigitWidth = mGUITexture.pixelInset.width / (float)PIC_COLUMNS;
+		mDigitWidth = mGUITexture.pixelInset.width / PIC_COLUMNS;
 		mAlignType = alignType;
-		mADigitWidth = mDefaultRect.width * 1f / (float)mDefaultColumns;
+		mADigitWidth = mDefaultRect.width * 1f / mDefaultColumns;
 		mSpace = 0f;
 		mMinDigits = minDigits;
 	}
@@ -95,7 +95,7 @@ public class PicNumShower
 	public virtual void DrawNumber(Rect newDefaultRect, int number)
 	{
 		mDefaultRect = newDefaultRect;
-		mADigitWidth = mDefaultRect.width * 1f / (float)mDefaultColumns;
+		mADigitWidth = mDefaultRect.width * 1f / mDefaultColumns;
 		DrawNumber(number);
 	}
 
@@ -107,60 +107,60 @@ public class PicNumShower
 		}
 		// Counts digits, with 0 counting as one, e.g. 345 gives 3. Negative numbers give negative
 		// digits and texture offsets.
-		int num = number;
-		int num2 = 1;
-		while (num != 0)
+		int rest = number;
+		int digitCount = 1;
+		while (rest != 0)
 		{
-			num /= 10;
-			if (num != 0)
+			rest /= 10;
+			if (rest != 0)
 			{
-				num2++;
+				digitCount++;
 			}
 		}
-		int num3 = 0;
-		int num4 = 0;
+		int digitIdx = 0;
+		int digit = 0;
 		Rect position = default(Rect);
 		Rect texCoords = default(Rect);
-		num = number;
+		rest = number;
 		// All branches draw from the lowest digit outwards, right to left; texture x is digit/10
 		// in the strip.
 		if (ALIGN_TYPE_RIGHT == mAlignType)
 		{
 			// Pads with leading zeros up to mMinDigits, e.g. 7 with mMinDigits 3 draws 007 flush
 			// against the right edge.
-			for (num3 = 0; num != 0 || (num3 == 0 || num3 < mMinDigits); num3++)
+			for (digitIdx = 0; rest != 0 || (digitIdx == 0 || digitIdx < mMinDigits); digitIdx++)
 			{
-				num4 = num % 10;
-				num /= 10;
-				position = new Rect(mDefaultRect.xMin + mDefaultRect.width - mADigitWidth * (float)(num3 + 1), mDefaultRect.yMin, mADigitWidth, mDefaultRect.height);
-				texCoords = new Rect((float)num4 / 10f, 0f, 0.1f, 1f);
+				digit = rest % 10;
+				rest /= 10;
+				position = new Rect(mDefaultRect.xMin + mDefaultRect.width - mADigitWidth * (digitIdx + 1), mDefaultRect.yMin, mADigitWidth, mDefaultRect.height);
+				texCoords = new Rect(digit / 10f, 0f, 0.1f, 1f);
 				Graphics.DrawTexture(position, mGUITexture.texture, texCoords, 0, 0, 0, 0);
 			}
 		}
 		else if (ALIGN_TYPE_LEFT == mAlignType)
 		{
-			for (num3 = 0; num != 0 || num3 == 0; num3++)
+			for (digitIdx = 0; rest != 0 || digitIdx == 0; digitIdx++)
 			{
-				num4 = num % 10;
-				num /= 10;
-				position = new Rect(mDefaultRect.xMin + mADigitWidth * (float)num2 - mADigitWidth * (float)(num3 + 1), mDefaultRect.yMin, mADigitWidth, mDefaultRect.height);
-				texCoords = new Rect((float)num4 / 10f, 0f, 0.1f, 1f);
+				digit = rest % 10;
+				rest /= 10;
+				position = new Rect(mDefaultRect.xMin + mADigitWidth * digitCount - mADigitWidth * (digitIdx + 1), mDefaultRect.yMin, mADigitWidth, mDefaultRect.height);
+				texCoords = new Rect(digit / 10f, 0f, 0.1f, 1f);
 				Graphics.DrawTexture(position, mGUITexture.texture, texCoords, 0, 0, 0, 0);
 			}
 		}
 		else if (ALIGN_TYPE_CENTER == mAlignType)
 		{
 			float centerX = mDefaultRect.xMin + mDefaultRect.width * 0.5f;
-			float totalWidth = (float)num2 * mADigitWidth;
+			float totalWidth = digitCount * mADigitWidth;
 			// Spacing is not included in totalWidth, so a non-zero mSpace shifts the number off
 			// centre.
 			float startX = centerX + totalWidth * 0.5f;
-			for (num3 = 0; num != 0 || num3 == 0; num3++)
+			for (digitIdx = 0; rest != 0 || digitIdx == 0; digitIdx++)
 			{
-				num4 = num % 10;
-				num /= 10;
-				position = new Rect(startX - (mADigitWidth + mADigitWidth * mSpace) * (float)(num3 + 1), mDefaultRect.yMin, mADigitWidth, mDefaultRect.height);
-				texCoords = new Rect((float)num4 / 10f, 0f, 0.1f, 1f);
+				digit = rest % 10;
+				rest /= 10;
+				position = new Rect(startX - (mADigitWidth + mADigitWidth * mSpace) * (digitIdx + 1), mDefaultRect.yMin, mADigitWidth, mDefaultRect.height);
+				texCoords = new Rect(digit / 10f, 0f, 0.1f, 1f);
 				Graphics.DrawTexture(position, mGUITexture.texture, texCoords, 0, 0, 0, 0);
 			}
 		}

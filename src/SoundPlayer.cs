@@ -68,7 +68,7 @@ public class SoundPlayer : MonoBehaviour
 
 	public AudioClip mAdvGunAppear;
 
-	private static bool mIsMute;
+	private static bool sIsMute;
 
 	private readonly float PLAY_MACHINE_SOUND_THRESHHOLD = 5f;
 
@@ -80,7 +80,7 @@ public class SoundPlayer : MonoBehaviour
 
 	private ArrayList mAudioGameObjectAL;
 
-	private GameObject sBGMGameObject;
+	private GameObject mBGMGameObject;
 
 	public GameObject mSoundGameObject;
 
@@ -176,36 +176,36 @@ public class SoundPlayer : MonoBehaviour
 		}
 		// Only one BGM object exists at a time. Repeated calls while music is playing do nothing
 		// until StopBGM clears it.
-		if (sBGMGameObject != null)
+		if (mBGMGameObject != null)
 		{
 			return;
 		}
-		sBGMGameObject = new GameObject("BGMAudio");
-		sBGMGameObject.transform.position = sPlaySoundPosition;
-		sBGMGameObject.tag = "BGMGameObject";
-		AudioSource audio = (AudioSource)sBGMGameObject.AddComponent(typeof(AudioSource));
-		int calcType = StateSaverLoader.CalcLoadingType(GameState.sCurrentLevel);
+		mBGMGameObject = new GameObject("BGMAudio");
+		mBGMGameObject.transform.position = sPlaySoundPosition;
+		mBGMGameObject.tag = "BGMGameObject";
+		AudioSource audio = (AudioSource)mBGMGameObject.AddComponent(typeof(AudioSource));
+		int loadingType = StateSaverLoader.CalcLoadingType(GameState.sCurrentLevel);
 		// Any other loading type leaves the clip empty, so nothing is heard.
-		if (calcType == LoadingShower.LOADING_TYPE_DESERT)
+		if (loadingType == LoadingShower.LOADING_TYPE_DESERT)
 		{
 			audio.clip = mBGMEgypt;
 		}
-		else if (calcType == LoadingShower.LOADING_TYPE_FOREST)
+		else if (loadingType == LoadingShower.LOADING_TYPE_FOREST)
 		{
 			audio.clip = mBGMForest;
 		}
-		else if (calcType == LoadingShower.LOADING_TYPE_NIGHT)
+		else if (loadingType == LoadingShower.LOADING_TYPE_NIGHT)
 		{
 			audio.clip = mBGMCastle;
 		}
 		audio.loop = true;
 		audio.volume = 1f;
 		// Per-level volumes override the default of 1.
-		if (calcType == LoadingShower.LOADING_TYPE_DESERT)
+		if (loadingType == LoadingShower.LOADING_TYPE_DESERT)
 		{
 			audio.volume = 0.6f;
 		}
-		if (calcType == LoadingShower.LOADING_TYPE_NIGHT)
+		if (loadingType == LoadingShower.LOADING_TYPE_NIGHT)
 		{
 			audio.volume = 2f;
 		}
@@ -214,15 +214,15 @@ public class SoundPlayer : MonoBehaviour
 
 	public virtual void StopBGM()
 	{
-		if (!(sBGMGameObject == null))
+		if (!(mBGMGameObject == null))
 		{
-			AudioSource audio = (AudioSource)sBGMGameObject.GetComponent(typeof(AudioSource));
+			AudioSource audio = (AudioSource)mBGMGameObject.GetComponent(typeof(AudioSource));
 			if (audio.isPlaying)
 			{
 				audio.Stop();
 			}
-			UnityEngine.Object.Destroy(sBGMGameObject);
-			sBGMGameObject = null;
+			UnityEngine.Object.Destroy(mBGMGameObject);
+			mBGMGameObject = null;
 		}
 	}
 
@@ -232,10 +232,8 @@ public class SoundPlayer : MonoBehaviour
 	/// </summary>
 	public static void StopSound(AudioClip audioClip)
 	{
-		GameObject[] gameObjects = null;
-		gameObjects = GameObject.FindGameObjectsWithTag("SoundGameObject");
-		int i = 0;
-		for (; i < gameObjects.Length; i++)
+		GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("SoundGameObject");
+		for (int i = 0; i < gameObjects.Length; i++)
 		{
 			GameObject gameObject = gameObjects[i];
 			AudioSource audioSource = (AudioSource)gameObject.GetComponent(typeof(AudioSource));
