@@ -19,7 +19,7 @@ public class BossForceProgress : MonoBehaviour
 
 	public BossForceProgress()
 	{
-		mShowLength = 1.5f;
+		mShowLength = Constants.BOSS_FORCE_LENGTH;
 		mInterval = 0.1f;
 	}
 

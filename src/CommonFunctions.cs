@@ -23,10 +23,8 @@ public class CommonFunctions {
     /// 根据Tag返回GameObject
     /// </summary>
     public static ArrayList GetGameObjectALByTag(string tag) {
-        GameObject[] gos = null;
-        gos = GameObject.FindGameObjectsWithTag(tag);
-        ArrayList objsAL = new ArrayList(gos);
-        return objsAL;
+        GameObject[] gos = GameObject.FindGameObjectsWithTag(tag);
+        return new ArrayList(gos);
     }
 
     public static GameObject GetGameObjectByTag(string tag) {
@@ -49,11 +47,11 @@ public class CommonFunctions {
         return texture.HitTest(position) ? true : false;
     }
 
-    public static GameObject FindClosestGameObject(Vector3 pos, ArrayList obj) {
+    public static GameObject FindClosestGameObject(Vector3 pos, ArrayList gameObjects) {
         GameObject closestGo = null;
         float minDistance = float.PositiveInfinity;
         // Entries must be GameObjects. An empty list gives null, and ties keep the first entry.
-        foreach (GameObject go in obj) {
+        foreach (GameObject go in gameObjects) {
             float dis = Vector3.Distance(go.transform.position, pos);
             if (dis < minDistance) {
                 minDistance = dis;
@@ -69,14 +67,14 @@ public class CommonFunctions {
     /// </summary>
     public static int WindowsPhaseToTouchPhase(int windowsPhase) {
         int phase = 0;
-        if (windowsPhase == 0) {
-            phase = 0;
+        if (windowsPhase == (int)EventType.MouseDown) {
+            phase = (int)TouchPhase.Began;
         }
-        else if (windowsPhase == 3) {
-            phase = 1;
+        else if (windowsPhase == (int)EventType.MouseDrag) {
+            phase = (int)TouchPhase.Moved;
         }
-        else if (windowsPhase == 1) {
-            phase = 3;
+        else if (windowsPhase == (int)EventType.MouseUp) {
+            phase = (int)TouchPhase.Ended;
         }
 
         return phase;
@@ -86,7 +84,7 @@ public class CommonFunctions {
     /// World坐标转换为屏幕坐标
     /// </summary>
     public static Vector2 WorldToScreenPosition(Vector3 worldPosition) {
-        Vector2 screenPosition = new Vector3();
+        Vector2 screenPosition = new Vector2();
         if (Camera.main) {
             Vector3 position = Camera.main.WorldToScreenPoint(worldPosition);
             // Flips y so the origin is top-left. Without a main camera, the zero vector is
@@ -102,7 +100,7 @@ public class CommonFunctions {
     /// </summary>
     public static float GetConvertedAngle(float angle) {
         // Expects 0 to 360, so 270 becomes -90.
-        return angle <= 180 ? angle : (float)(angle - 360);
+        return angle <= 180 ? angle : angle - 360;
     }
 
     /// <summary>
@@ -135,9 +133,9 @@ public class CommonFunctions {
     }
 
     public static Vector3 ConvertCamPosition(Camera sourceCam, Camera targetCam, Vector3 position) {
-        Vector3 eachCamShootPosition = sourceCam.WorldToViewportPoint(position);
+        Vector3 viewportPosition = sourceCam.WorldToViewportPoint(position);
         // Raises the point by a tenth of the viewport height.
-        Vector3 converVector = new Vector3(eachCamShootPosition.x, eachCamShootPosition.y + 0.1f, 0);
+        Vector3 converVector = new Vector3(viewportPosition.x, viewportPosition.y + 0.1f, 0);
         converVector = targetCam.ViewportToWorldPoint(converVector);
         converVector.z = 0; //保证位置同在Z轴上。
         return converVector;
@@ -147,14 +145,14 @@ public class CommonFunctions {
     /// 在0～360度之间计算2个vector间的夹角
     /// </summary>
     public static float GetAngle2D(Vector2 fromVector2, Vector2 toVector2) {
-        float duty = Vector2.Angle(fromVector2, toVector2);
+        float angle = Vector2.Angle(fromVector2, toVector2);
         // Each Vector2 becomes a Vector3 with z = 0. A positive z means the target lies
         // counterclockwise, so the angle is measured clockwise: (1,0) to (0,1) gives 270.
         if (Vector3.Cross(fromVector2, toVector2).z > 0) {
-            duty = 360 - duty;
+            angle = 360 - angle;
         }
 
-        return duty;
+        return angle;
     }
 
     /// <summary>
@@ -241,13 +239,13 @@ public class CommonFunctions {
         }
 
         int avrMonsterMoney = (int)CalcMonsterMoney(60, level);
-        int totalKillMonsters = avrMonsterMoney * realMonsterAmount;
+        int totalKillMoney = avrMonsterMoney * realMonsterAmount;
         int baseMonsterMoney = 200;
         int stageBonus = CalcStageBonus(level);
 
         int killBonus = CalcKillBonus(level, realMonsterAmount);
 
-        monster_money += totalKillMonsters + baseMonsterMoney + stageBonus + killBonus;
+        monster_money += totalKillMoney + baseMonsterMoney + stageBonus + killBonus;
         return monster_money;
     }
 
@@ -382,7 +380,7 @@ public class CommonFunctions {
         {
             // Rises to 0.2 at level 50, then by 0.0008 per level, reaching the 0.4 cap at level
             // 300.
-            chance = (float)(0.2f + 0.0008f * (level - 50));
+            chance = 0.2f + 0.0008f * (level - 50);
         }
 
         if (chance > 0.4f)
@@ -604,8 +602,7 @@ public class CommonFunctions {
     /// <returns>The fake money mon amount.</returns>
     /// <param name="level">Level.</param>
     public static int CaclLevelFakeMonsterAmount(int level) {
-        int fakeMon = (int)(26 + level * 0.5f);
-        return fakeMon;
+        return (int)(Constants.FIRST_LEVEL_MONSTERS + level * Constants.LEVEL_INCREASE_MONSTER_STEP);
     }
 
     public static int CalcLevelRealMonsterAmount(int level) {
@@ -706,46 +703,32 @@ public class CommonFunctions {
     /// </summary>
     /// <returns>The peak wave amount.</returns>
     public static int CalcPeakWaveAmount() {
-        int waveAmount = 0;
-
         int monsters = CalcMostOneWaveMonsters(GameState.sCurrentLevel);
 
         // Integer Random.Range excludes its upper bound, so this always returns monsters and the
         // peak wave size has no randomness.
-        waveAmount = UnityEngine.Random.Range(monsters, monsters + 1);
-
-        return waveAmount;
+        return UnityEngine.Random.Range(monsters, monsters + 1);
     }
 
     public static int CalcFirstWaveAmount() {
-        int amount = 0;
         // With a peak of 8, the five waves are 5, 4, 4, 6 and 8 monsters.
-        amount = Mathf.RoundToInt(CalcPeakWaveAmount() * 0.6f);
-        return amount;
+        return Mathf.RoundToInt(CalcPeakWaveAmount() * 0.6f);
     }
 
     public static int CalcSecondWaveAmount() {
-        int amount = 0;
-        amount = Mathf.RoundToInt(CalcPeakWaveAmount() * 0.5f);
-        return amount;
+        return Mathf.RoundToInt(CalcPeakWaveAmount() * 0.5f);
     }
 
     public static int CalcThirdWaveAmount() {
-        int amount = 0;
-        amount = Mathf.RoundToInt(CalcPeakWaveAmount() * 0.5f);
-        return amount;
+        return Mathf.RoundToInt(CalcPeakWaveAmount() * 0.5f);
     }
 
     public static int CalcFourthWaveAmount() {
-        int amount = 0;
-        amount = Mathf.RoundToInt(CalcPeakWaveAmount() * 0.75f);
-        return amount;
+        return Mathf.RoundToInt(CalcPeakWaveAmount() * 0.75f);
     }
 
     public static int CalcFifthWaveAmount() {
-        int amount = 0;
-        amount = CalcPeakWaveAmount();
-        return amount;
+        return CalcPeakWaveAmount();
     }
 
     public static void ChangeUIToCoverCamera() {

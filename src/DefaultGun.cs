@@ -15,7 +15,7 @@ public class DefaultGun : Gun
 	{
 		base.InitProperties();
 		// Spread radius in pixels, 1.5% of the screen width.
-		RADIUS = (float)Screen.width * 0.015f;
+		RADIUS = Screen.width * 0.015f;
 		mMultiShots = CommonFunctions.CalcMultiShots(GameState.sDefaultGunMultiShotGrade);
 		float damageScale = CommonFunctions.CalcMultiShotDamage(GameState.sDefaultGunMultiShotGrade);
 		// Damage per shot is scaled by the multi-shot grade.
@@ -65,13 +65,13 @@ public class DefaultGun : Gun
 			mMultiShotAmount = mMultiShots;
 			// Three or more shots are spaced evenly on a circle starting straight up. For example,
 			// three shots land at 90, 210 and 330 degrees.
-			float delta = 360f / (float)mMultiShots;
+			float delta = 360f / mMultiShots;
 			float start = 90f;
 			for (int j = 0; j < mMultiShots; j++)
 			{
-				float angle = start + (float)j * delta;
+				float angle = start + j * delta;
 				// Degrees to radians.
-				float angleInRag = 0.0174532924f * angle;
+				float angleInRag = Mathf.Deg2Rad * angle;
 				Vector2 aimStar = new Vector2(GameState.sAimStarPosition.x + RADIUS * Mathf.Cos(angleInRag), GameState.sAimStarPosition.y + RADIUS * Mathf.Sin(angleInRag));
 				hit = GetGunHit(aimStar);
 				if (hit.transform != null)

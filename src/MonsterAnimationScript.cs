@@ -63,7 +63,7 @@ public class MonsterAnimationScript : MonoBehaviour {
     {
         mTime = Time.time;
         // Starts on the attack clip (ID 0) so the grid fields hold values before the first Update.
-        ChangeAnimation(0);
+        ChangeAnimation(ANIMATION_ATTACK);
     }
 
     public virtual  void OnEnable()
@@ -90,7 +90,7 @@ public class MonsterAnimationScript : MonoBehaviour {
     public virtual  void UpdateAnimation(int colCount, int rowCount, int totalCells)
     {
         //判斷是不是在Dead的時候
-        if (mCurrentAnimId == 1 && mIndex == totalCells - 1)
+        if (mCurrentAnimId == ANIMATION_DEAD && mIndex == totalCells - 1)
             return;
 
         //calculate index
@@ -121,9 +121,7 @@ public class MonsterAnimationScript : MonoBehaviour {
         if (mCurrentAnimId == animationID)
             return;
         mCurrentAnimId = animationID;
-        Texture newTexture = null;
-
-        newTexture = mTextures[animationID];
+        Texture newTexture = mTextures[animationID];
 
         renderer.material.SetTexture("_MainTex", newTexture);
 
@@ -142,9 +140,7 @@ public class MonsterAnimationScript : MonoBehaviour {
 
     public virtual  float GetAnimationLength(int animType)
     {
-        float len = 0;
         // Example: 12 cells at 10 fps lasts 1.2 seconds.
-        len = (mTotalCells[animType] / mFPS);
-        return len;
+        return mTotalCells[animType] / mFPS;
     }
 }

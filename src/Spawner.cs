@@ -25,7 +25,7 @@ public class Spawner : MonoBehaviour
 	public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation, bool reuseExisting)
 	{
 		ObjectCache cache = null;
-		if ((bool)spawner)
+		if (spawner)
 		{
 			// There is no break, so if several caches hold the same prefab, the last one wins.
 			// Shared caches are searched only when no scene cache matches.
@@ -74,7 +74,7 @@ public class Spawner : MonoBehaviour
 	/// </summary>
 	public static void Destroy(GameObject objectToDestroy)
 	{
-		if ((bool)spawner && spawner.activeCachedObjects.ContainsKey(objectToDestroy))
+		if (spawner && spawner.activeCachedObjects.ContainsKey(objectToDestroy))
 		{
 			objectToDestroy.SetActiveRecursively(false);
 			spawner.activeCachedObjects[objectToDestroy] = false;
@@ -118,7 +118,7 @@ public class Spawner : MonoBehaviour
 
 	public virtual void CleanEveryThing()
 	{
-		if ((bool)spawner)
+		if (spawner)
 		{
 			DestroyCache(mSceneCaches);
 			DestroyCache(mSharedCaches);
@@ -132,8 +132,7 @@ public class Spawner : MonoBehaviour
 	public virtual void DestroyAllByTag(string tag)
 	{
 		GameObject[] garbage = GameObject.FindGameObjectsWithTag(tag);
-		GameObject[] array = garbage;
-		foreach (GameObject item in array)
+		foreach (GameObject item in garbage)
 		{
 			// Goes through Spawner.Destroy, so pooled objects are deactivated rather than
 			// destroyed.

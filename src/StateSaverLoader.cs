@@ -267,11 +267,11 @@ public class StateSaverLoader : MonoBehaviour
 		// The pause and resume direction is read from the onpause_or_onresume PlayerPrefs key, 0
 		// for pause and 1 for resume, not from Unity's pause argument.
 		int state = PlayerPrefs.GetInt("onpause_or_onresume", 0);
-		if (state == 0) {
+		if (state == Constants.PAUSE) {
 			// 避免在PC上unity运行的时候，状态栏切换后导致的保存游戏问题。
 			if (Application.platform != RuntimePlatform.WindowsEditor) {
 				SaveState();
-				GameState.sShowADState = 0;
+				GameState.sShowADState = Constants.AD_NOT_SHOWING;
 				// If time is already frozen the game is paused, so only audio is cut; otherwise an
 				// active play screen is paused through its pause button.
 				if (Time.timeScale == 0)
@@ -281,7 +281,7 @@ public class StateSaverLoader : MonoBehaviour
 					(GameState.sPauseButton.GetComponent(typeof(PauseButton)) as PauseButton).OnClick();
 				}
 			}
-		} else if (state == 1) {
+		} else if (state == Constants.RESUME) {
 			// Clears a pending purchase wait so the shop is usable again after returning.
 			if (GameState.sShopShower != null)
 				GameState.sShopShower.ResetIsWaitingForBuyResult();
@@ -298,44 +298,44 @@ public class StateSaverLoader : MonoBehaviour
 	public virtual void ShowADOnTop() {
 		// sShowADState records the banner position (0 hidden, 1 top, 2 bottom, 3 bottom left), so
 		// asking again for the same position does nothing.
-		if (GameState.sShowADState == 1)
+		if (GameState.sShowADState == Constants.AD_SHOWING_TOP)
 			return;
 		AndroidJavaObject activity = GetAndroidActivity();
 		activity.Call("ShowADOnTop");
-		GameState.sShowADState = 1;
+		GameState.sShowADState = Constants.AD_SHOWING_TOP;
 	}
 	
 	/// <summary>
 	/// 在底部展示广告。
 	/// </summary>
 	public virtual void ShowADOnBottom() {
-		if (GameState.sShowADState == 2)
+		if (GameState.sShowADState == Constants.AD_SHOWING_BOTTOM)
 			return;
 		AndroidJavaObject activity = GetAndroidActivity();
 		activity.Call("ShowADOnBottom");
-		GameState.sShowADState = 2;
+		GameState.sShowADState = Constants.AD_SHOWING_BOTTOM;
 	}
 	
 	/// <summary>
 	/// 在左下角展示广告。
 	/// </summary>
 	public virtual void ShowADOnBottomLeft() {
-		if (GameState.sShowADState == 3)
+		if (GameState.sShowADState == Constants.AD_SHOWING_BOTTOM_LEFT)
 			return;
 		AndroidJavaObject activity = GetAndroidActivity();
 		activity.Call("ShowADOnBottomLeft");
-		GameState.sShowADState = 3;
+		GameState.sShowADState = Constants.AD_SHOWING_BOTTOM_LEFT;
 	}
 	
 	/// <summary>
 	/// 隐藏广告。
 	/// </summary>
 	public virtual void HideAD() {
-		if (GameState.sShowADState == 0)
+		if (GameState.sShowADState == Constants.AD_NOT_SHOWING)
 			return;
 		AndroidJavaObject activity = GetAndroidActivity();
 		activity.Call("HideAD");
-		GameState.sShowADState = 0;
+		GameState.sShowADState = Constants.AD_NOT_SHOWING;
 	}
 	
 	/// <summary>
