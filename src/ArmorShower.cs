@@ -48,7 +48,7 @@ using UnityEngine;
 	//第二个的灵质
 	private Rect mSecondCrystalRect;
 	//第二个的灵质数字
-	private Rect mSecondCoinNumRect;
+	private Rect mSecondCrystalNumRect;
 	
 	private Rect mSecondUpgradeButtonRect;
 	private Rect mSecondLineRect;
@@ -65,9 +65,9 @@ using UnityEngine;
 	//第三个的花费
 	private Rect mThirdSpendRect;
 	//第三个的灵质
-	private Rect mThirdCoinRect;
+	private Rect mThirdCrystalRect;
 	//第三个的灵质数字
-	private Rect mThirdCoinNumRect;
+	private Rect mThirdCrystalNumRect;
 	
 	private Rect mUpGradeRect;
 	private Rect mThirdLineRect;
@@ -75,7 +75,7 @@ using UnityEngine;
 	//第一个的金币
 	private PicNumShower mArmorHPSpendCoinNumPic;
 	//第二个的灵质
-	private PicNumShower mAddDodgeSpendCoinNumPic;
+	private PicNumShower mAddDodgeSpendCrystalNumPic;
 	//炸弹数量
     private PicNumShower mItemBombNumPic;
 	//第三个的灵质
@@ -236,7 +236,7 @@ using UnityEngine;
 		//第二个的灵质
 		mSecondCrystalRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 4.2f / 11.6f, mCrystal.pixelInset.width * mScaleWidth, mCrystal.pixelInset.height * mScaleWidth);
 		//第二个的灵质数字
-		mSecondCoinNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCrystal.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 4.25f / 11.6f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleWidth);
+		mSecondCrystalNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCrystal.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 4.25f / 11.6f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleWidth);
 		
 		mSecondUpgradeButtonRect = new Rect(Screen.width / 21 * 16.88f, mItemGunBgY + mItemGunBgHeight * 3.95f / 11.6f, mUpGrade.pixelInset.width * mScaleWidth, mUpGrade.pixelInset.height * mScaleWidth);
 		mSecondLineRect = new Rect((Screen.width - mThreeLine.pixelInset.width * mScaleWidth) / 2, mItemGunBgY + mItemGunBgHeight / 11.5f * 6, mThreeLine.pixelInset.width * mScaleWidth, mThreeLine.pixelInset.height * mScaleHeight);
@@ -255,9 +255,9 @@ using UnityEngine;
 		//第三个的花费
 		mThirdSpendRect = new Rect(Screen.width / 21 * 11.5f, mItemGunBgY + mItemGunBgHeight * 7.2f / 11.6f, mSpend.pixelInset.width * mScaleWidth, mSpend.pixelInset.height * mScaleWidth);
 		//第三个的灵质
-		mThirdCoinRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 7.2f / 11.6f, mCrystal.pixelInset.width * mScaleWidth, mCrystal.pixelInset.height * mScaleWidth);
+		mThirdCrystalRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 7.2f / 11.6f, mCrystal.pixelInset.width * mScaleWidth, mCrystal.pixelInset.height * mScaleWidth);
 		//第三个的灵质数字
-		mThirdCoinNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCrystal.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 7.25f / 11.6f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleWidth);
+		mThirdCrystalNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCrystal.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 7.25f / 11.6f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleWidth);
 		
 		mUpGradeRect = new Rect(Screen.width / 21 * 16.88f, mItemGunBgY + mItemGunBgHeight * 6.95f / 11.6f, mUpGrade.pixelInset.width * mScaleWidth, mUpGrade.pixelInset.height * mScaleWidth);
 		mThirdLineRect = new Rect((Screen.width - mThreeLine.pixelInset.width * mScaleWidth) / 2, mItemGunBgY + mItemGunBgHeight / 11.5f * 9, mThreeLine.pixelInset.width * mScaleWidth, mThreeLine.pixelInset.height * mScaleHeight);
@@ -265,11 +265,11 @@ using UnityEngine;
 		//第一个的花费
 		mArmorHPSpendCoinNumPic = new PicNumShower(mFirstCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
 		//第二个的灵质
-		mAddDodgeSpendCoinNumPic = new PicNumShower(mSecondCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
+		mAddDodgeSpendCrystalNumPic = new PicNumShower(mSecondCrystalNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
 		//炸弹数量
 		mItemBombNumPic = new PicNumShower(mMissileNumPicRect, 10,  PicNumShower.ALIGN_TYPE_LEFT, mNum);
 		//第三个的灵质
-		mMissileSpendCrystalNumPic = new PicNumShower(mThirdCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
+		mMissileSpendCrystalNumPic = new PicNumShower(mThirdCrystalNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
 		
 		// The buttons must exist before CheckGrayButtons runs below, since it masks them directly.
 		mLifeUpgradeClickableTexture = new ClickableTexture(mFirstUpgradeButtonRect, mUpGrade.texture, mUpGradePressed.texture, null, mMax.texture, null, mScaleWidth, mLifeUpgradeButtonClickFunc);
@@ -285,7 +285,7 @@ using UnityEngine;
 		mNameGUIStyle.font = mNameFont;
 		
 		//构建显示文字的3D矩阵
-        Vector3 position = new Vector3((float)0, (float)0, (float)0);
+        Vector3 position = new Vector3(0, 0, 0);
 		Quaternion angel = Quaternion.Euler(0, 0, 0);
 		
 		// At 800x480 the text matrix scales by 1.288 on both axes.
@@ -384,7 +384,7 @@ using UnityEngine;
 			GUI.DrawTexture(mSecondSpnedRect, mSpend.texture);
 			GUI.DrawTexture(mSecondCrystalRect, mCrystal.texture);
 		
-			mAddDodgeSpendCoinNumPic.DrawNumber(mDodgeUpgradeSpnedCrystalNum);
+			mAddDodgeSpendCrystalNumPic.DrawNumber(mDodgeUpgradeSpnedCrystalNum);
 		}
 		GUI.DrawTexture(mSecondLineRect, mThreeLine.texture);
 
@@ -392,7 +392,7 @@ using UnityEngine;
 		if(mMissileBuyClickableTexture.GetIsMasked() == false)
 		{
 			GUI.DrawTexture(mThirdSpendRect, mSpend.texture);
-			GUI.DrawTexture(mThirdCoinRect, mCrystal.texture);
+			GUI.DrawTexture(mThirdCrystalRect, mCrystal.texture);
 			mMissileSpendCrystalNumPic.DrawNumber(mItemBombSpendCrystalNum);			
 		}
 		GUI.DrawTexture(mThirdLineRect, mThreeLine.texture);

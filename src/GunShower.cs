@@ -70,10 +70,10 @@ public class GunShower : MonoBehaviour
 	private Rect mMultipleAttacksCryticalNumRect;	//花水晶数量位置
 	private Rect mAdvanceSpendRect;			//花费标志位置
 	private Rect mAdvanceCoinRect;			//花钱标志位置
-	private Rect mAdvanceCryticalNumRect;	//花钱数量位置
+	private Rect mAdvanceCoinNumRect;	//花钱数量位置
 	private Rect mTimeSpendRect;			//花费标志位置
 	private Rect mTimeCrystalRect;			//花水晶标志位置
-	private Rect mTimeCoinNumRect;			//花水晶数量位置
+	private Rect mTimeCrystalNumRect;			//花水晶数量位置
 	private Rect mDamageUpGradeRect;		//伤害升级按钮
 	private Rect mFiringRateUpGradeRect;	//射击速度升级按钮
 	private Rect mMultipleAttacksUpGradeRect;	//多重攻击升级按钮
@@ -86,7 +86,7 @@ public class GunShower : MonoBehaviour
 	private ClickableTexture mTimeUpGrade;				//高级枪时间升级按钮
 	private PicNumShower mDamageSpendCoinNumPic;		//伤害钱花费数字显示
 	private PicNumShower mFiringRateSpendCoinNumPic;	//射击速度钱花费数字显示
-	private PicNumShower mMultipleAttacksSpendCoinNumPic;//多重攻击钱花费数字显示
+	private PicNumShower mMultipleAttacksSpendCrystalNumPic;//多重攻击水晶花费数字显示
 	private PicNumShower mAdvanceSpendCoinNumPic;		//高级枪钱花费数字显示
 	private PicNumShower mTimeSpendCrystalNumPic;		//高级枪时间水晶花费数字显示
 	private int mDamageSpendCoinNum;			//跳出此菜单时的伤害需要的钱数量
@@ -480,10 +480,10 @@ public class GunShower : MonoBehaviour
 		mFiringRateCoinNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCoin.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 2.65f / 11.3f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleHeight);
 		mAdvanceSpendRect = new Rect(Screen.width / 21 * 11.5f, mItemGunBgY + mItemGunBgHeight * 4.5f / 11.3f, mSpend.pixelInset.width * mScaleWidth, mSpend.pixelInset.height * mScaleHeight);
 		mAdvanceCoinRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 4.5f / 11.3f, mCrytical.pixelInset.width * mScaleWidth, mCrytical.pixelInset.height * mScaleHeight);
-		mAdvanceCryticalNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCoin.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 4.55f / 11.3f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleHeight);
+		mAdvanceCoinNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCoin.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 4.55f / 11.3f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleHeight);
 		mTimeSpendRect = new Rect(Screen.width / 21 * 11.5f, mItemGunBgY + mItemGunBgHeight * 6.4f / 11.3f, mSpend.pixelInset.width * mScaleWidth, mSpend.pixelInset.height * mScaleHeight);
 		mTimeCrystalRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 6.4f / 11.3f, mCoin.pixelInset.width * mScaleWidth, mCoin.pixelInset.height * mScaleHeight);
-		mTimeCoinNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCoin.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 6.45f / 11.3f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleHeight);
+		mTimeCrystalNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCoin.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 6.45f / 11.3f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleHeight);
 		mMultipleAttacksSpendRect = new Rect(Screen.width / 21 * 11.5f, mItemGunBgY + mItemGunBgHeight * 8.2f / 11.3f, mSpend.pixelInset.width * mScaleWidth, mSpend.pixelInset.height * mScaleHeight);
 		mMultipleAttacksCryticalRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 8.2f / 11.3f, mCrytical.pixelInset.width * mScaleWidth, mCrytical.pixelInset.height * mScaleHeight);
 		mMultipleAttacksCryticalNumRect = new Rect(Screen.width / 21 * 11.5f + mSpend.pixelInset.width * mScaleWidth + mCoin.pixelInset.width * mScaleWidth, mItemGunBgY + mItemGunBgHeight * 8.25f / 11.3f, mNum.pixelInset.width * mScaleWidth, mNum.pixelInset.height * mScaleHeight);
@@ -502,9 +502,9 @@ public class GunShower : MonoBehaviour
 		mTimeUpGrade = new ClickableTexture(mTimeUpGradeRect, mUpGrade.texture, mUpGradePressed.texture, null, mMax.texture, null, mScaleWidth, mTimeUpGradeClickFunc);
 		mDamageSpendCoinNumPic = new PicNumShower(mDamageCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
 		mFiringRateSpendCoinNumPic = new PicNumShower(mFiringRateCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
-		mMultipleAttacksSpendCoinNumPic = new PicNumShower(mMultipleAttacksCryticalNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
-		mAdvanceSpendCoinNumPic = new PicNumShower(mAdvanceCryticalNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
-		mTimeSpendCrystalNumPic = new PicNumShower(mTimeCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
+		mMultipleAttacksSpendCrystalNumPic = new PicNumShower(mMultipleAttacksCryticalNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
+		mAdvanceSpendCoinNumPic = new PicNumShower(mAdvanceCoinNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
+		mTimeSpendCrystalNumPic = new PicNumShower(mTimeCrystalNumRect, 10, PicNumShower.ALIGN_TYPE_LEFT, mNum);
 		
 		// CheckGrayButtons must come after the ClickableTexture objects above are created, because
 		// it calls SetMasked on them.
@@ -578,14 +578,14 @@ public class GunShower : MonoBehaviour
 		
 		Matrix4x4 guiMatrix2 = GUI.matrix;
 		GUI.matrix = mTransformMatrixLv;
-		int effect1 = CommonFunctions.CalGunDamage(GameState.sDefaultGunDamageGrade);
+		int damage = CommonFunctions.CalGunDamage(GameState.sDefaultGunDamageGrade);
 		// When CalcCurrentDefaultGunEffect returns 0, one plain label is drawn. Otherwise the
 		// label is split into four parts so the "+ bonus" part can be drawn in green between the
 		// level and the value.
 		if (CommonFunctions.CalcCurrentDefaultGunEffect() == 0)
 		{
 			GUILayout.BeginArea(mDamageGradeRect);
-				GUILayout.Label("Lv " + GameState.sDefaultGunDamageGrade + " : " + effect1, mGradeStyle);
+				GUILayout.Label("Lv " + GameState.sDefaultGunDamageGrade + " : " + damage, mGradeStyle);
 			GUILayout.EndArea();
 		}
 		else
@@ -600,7 +600,7 @@ public class GunShower : MonoBehaviour
 				GUILayout.Label(CommonFunctions.CalcCurrentDefaultGunEffect() + "", mGradeJiaHaoStyle);
 			GUILayout.EndArea();	
 			GUILayout.BeginArea(mGradeJiaHaoCurrentRect);
-				GUILayout.Label(" : " + effect1, mGradeStyle);
+				GUILayout.Label(" : " + damage, mGradeStyle);
 			GUILayout.EndArea();								
 
 		
@@ -608,11 +608,11 @@ public class GunShower : MonoBehaviour
 		
 		// Firing rate uses the same bonus check as damage, so the bonus display appears on both
 		// rows or on neither.
-		int effect2 = CommonFunctions.CalcGunFiringRate(GameState.sDefaultGunFiringRateGrade);
+		int firingRate = CommonFunctions.CalcGunFiringRate(GameState.sDefaultGunFiringRateGrade);
 		if (CommonFunctions.CalcCurrentDefaultGunEffect() == 0)
 		{
 			GUILayout.BeginArea(mFiringRateGradeRect);
-				GUILayout.Label("Lv " + GameState.sDefaultGunFiringRateGrade + " : " + effect2 + "/min", mGradeStyle);
+				GUILayout.Label("Lv " + GameState.sDefaultGunFiringRateGrade + " : " + firingRate + "/min", mGradeStyle);
 			GUILayout.EndArea();
 		}
 		else
@@ -627,21 +627,21 @@ public class GunShower : MonoBehaviour
 				GUILayout.Label(CommonFunctions.CalcCurrentDefaultGunEffect() + "", mGradeJiaHaoStyle);
 			GUILayout.EndArea();	
 			GUILayout.BeginArea(mFiringRateGradeJiaHaoCurrentRect);
-				GUILayout.Label(" : " + effect2 + "/min", mGradeStyle);
+				GUILayout.Label(" : " + firingRate + "/min", mGradeStyle);
 			GUILayout.EndArea();											
 		}
 
 		GUILayout.BeginArea(mMultipleAttacksGradeRect);
-		int effect3 = CommonFunctions.CalcMultiShots(GameState.sDefaultGunMultiShotGrade);
+		int multiShots = CommonFunctions.CalcMultiShots(GameState.sDefaultGunMultiShotGrade);
 		// The damage fraction is turned into a percent and truncated. For example, 0.755 becomes
 		// 75.
-		float effect4 = CommonFunctions.CalcMultiShotDamage(GameState.sDefaultGunMultiShotGrade) * 100;
-		int effect5 = (int)effect4;
+		float damagePercent = CommonFunctions.CalcMultiShotDamage(GameState.sDefaultGunMultiShotGrade) * 100;
+		int wholeDamagePercent = (int)damagePercent;
 		// Uses "bullet" for exactly one bullet and "bullets" otherwise.
-		if (effect3 == 1)
-			GUILayout.Label("Lv " + GameState.sDefaultGunMultiShotGrade + " : " + effect3 + " bullet," + effect5 + "% damage.", mGradeStyle);
+		if (multiShots == 1)
+			GUILayout.Label("Lv " + GameState.sDefaultGunMultiShotGrade + " : " + multiShots + " bullet," + wholeDamagePercent + "% damage.", mGradeStyle);
 		else
-			GUILayout.Label("Lv " + GameState.sDefaultGunMultiShotGrade + " : " + effect3 + " bullets," + effect5 + "% damage.", mGradeStyle);
+			GUILayout.Label("Lv " + GameState.sDefaultGunMultiShotGrade + " : " + multiShots + " bullets," + wholeDamagePercent + "% damage.", mGradeStyle);
 		GUILayout.EndArea();
 		
 		GUILayout.BeginArea(mAdvanceEveryRect);
@@ -699,7 +699,7 @@ public class GunShower : MonoBehaviour
 		{
 			GUI.DrawTexture(mMultipleAttacksSpendRect, mSpend.texture);
 			GUI.DrawTexture(mMultipleAttacksCryticalRect, mCrytical.texture);
-			mMultipleAttacksSpendCoinNumPic.DrawNumber(mMultipleAttacksSpendCrystalNum);
+			mMultipleAttacksSpendCrystalNumPic.DrawNumber(mMultipleAttacksSpendCrystalNum);
 		}
 		
 		if (!mAdvGunChanceUpGrade.GetIsMasked())

@@ -18,7 +18,7 @@ public class GunTimeProgress : MonoBehaviour {
 
     public virtual void Awake(){
         mGameObject = gameObject;
-        mUISlider = (UISlider)mGameObject.GetComponent<UISlider>();
+        mUISlider = mGameObject.GetComponent<UISlider>();
     }
 
     public virtual void OnEnable(){

@@ -169,7 +169,6 @@ public class LoadingShower : MonoBehaviour
 
 	public virtual void myOnGUI()
 	{
-		bool shinePotShown = true;
 		if (GameState.sCurrentUI != Constants.CURRENT_UI_LOADING)
 		{
 			return;
@@ -177,15 +176,15 @@ public class LoadingShower : MonoBehaviour
 		GameState.sStateSaverLoader.HideAD();
 		if (mLoadingType == LOADING_TYPE_FOREST)
 		{
-			GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), mLoadingTexture1_3.texture);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), mLoadingTexture1_3.texture);
 		}
 		else if (mLoadingType == LOADING_TYPE_NIGHT)
 		{
-			GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), mLoadingTexture4_6.texture);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), mLoadingTexture4_6.texture);
 		}
 		else if (mLoadingType == LOADING_TYPE_DESERT)
 		{
-			GUI.DrawTexture(new Rect((float)0, (float)0, (float)Screen.width, (float)Screen.height), mLoadingTexture7_9.texture);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), mLoadingTexture7_9.texture);
 		}
 		GUI.DrawTexture(new Rect(mLoadingBarBlackX, mLoadingBarBlackY, mLoadingBlack.pixelInset.width * mScale, mLoadingBlack.pixelInset.height * mScale), mLoadingBlack.texture);
 		float barRedX = mLoadingBarBlackX + (mLoadingBlack.pixelInset.width * mScale - mLoadingRed.pixelInset.width * mScale) / 2;
@@ -195,23 +194,17 @@ public class LoadingShower : MonoBehaviour
 		float barRedWidth = mLoadingRed.pixelInset.width * mScale * mLoadingPercent * 0.01f;
 		if (Event.current.type == EventType.Repaint)
 		{
-			float redX = barRedX;
-			float redY = barRedY;
-			float redWidth = barRedWidth;
-			Rect redInset = mLoadingRed.pixelInset;
-			Rect redPosition = new Rect(redX, redY, redWidth, redInset.height * mScale);
+			Rect redPosition = new Rect(barRedX, barRedY, barRedWidth, mLoadingRed.pixelInset.height * mScale);
 			// The texture rectangle is cropped by the same fraction so the red image is cut off,
 			// not squashed.
-			Graphics.DrawTexture(redPosition, mLoadingRed.texture, new Rect((float)0, (float)0, mLoadingPercent * 0.01f, (float)1), 0, 0, 0, 0);
+			Graphics.DrawTexture(redPosition, mLoadingRed.texture, new Rect(0, 0, mLoadingPercent * 0.01f, 1), 0, 0, 0, 0);
 		}
-		if (mHaveShinePot == shinePotShown)
+		if (mHaveShinePot)
 		{
 			// Highlight is centred on the right end of the red bar.
 			float shineX = barRedX + barRedWidth - mLoadingShining.pixelInset.width * mScale * 0.5f;
 			float shineY = barRedY + mLoadingRed.pixelInset.height * mScale * 0.5f - mLoadingShining.pixelInset.height * mScale * 0.5f;
-			float width = mLoadingShining.pixelInset.width * mScale;
-			Rect shineInset = mLoadingShining.pixelInset;
-			Rect shinePosition = new Rect(shineX, shineY, width, shineInset.height * mScale);
+			Rect shinePosition = new Rect(shineX, shineY, mLoadingShining.pixelInset.width * mScale, mLoadingShining.pixelInset.height * mScale);
 			GUI.DrawTexture(shinePosition, mLoadingShining.texture);
 		}
 		if (mLoadingPercent == 100 && mCanShine)

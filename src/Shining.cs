@@ -15,7 +15,7 @@ public class Shining : MonoBehaviour {
     }
 
     public virtual void Awake(){
-        mwidget = (UIWidget)gameObject.GetComponent<UIWidget>();
+        mwidget = gameObject.GetComponent<UIWidget>();
         mColor = new Color(1f, 1f, 1f, 1f);
     }
 

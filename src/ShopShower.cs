@@ -272,10 +272,10 @@ public class ShopShower : MonoBehaviour {
 		mYScale = Screen.height / 480.0f * 1.5f;
 		
 		Vector3 pos = new Vector3(0,0,0);
-		Quaternion q = Quaternion.Euler(0,0,0);	
+		Quaternion rotation = Quaternion.Euler(0,0,0);	
 		Vector3 scale = new Vector3(mXScale , mYScale , 1);
 
-		mTransformMatrix = Matrix4x4.TRS(pos, q, scale);	
+		mTransformMatrix = Matrix4x4.TRS(pos, rotation, scale);	
 	
 		mAmountArray[ 0] = 8000;
 		mAmountArray[ 1] = 25000;

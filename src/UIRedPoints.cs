@@ -26,18 +26,13 @@ public class UIRedPoints : MonoBehaviour
 
 	public virtual void InitForScene()
 	{
-		float MaxZPosition = default(float);
-		GameObject[] MonsterBirthPosition = GameObject.FindGameObjectsWithTag("MonsterBirthPosition");
-		MaxZPosition = float.NegativeInfinity;
+		GameObject[] MonsterBirthPositions = GameObject.FindGameObjectsWithTag("MonsterBirthPosition");
+		float MaxZPosition = float.NegativeInfinity;
+		foreach (GameObject monsterBirthPosition in MonsterBirthPositions)
 		{
-			GameObject monsterBirthPosition;
-			foreach (GameObject monsterBirthPosition_loopVariable in MonsterBirthPosition)
+			if (monsterBirthPosition.transform.position.z > MaxZPosition)
 			{
-				monsterBirthPosition = monsterBirthPosition_loopVariable;
-				if (monsterBirthPosition.transform.position.z > MaxZPosition)
-				{
-					MaxZPosition = monsterBirthPosition.transform.position.z;
-				}
+				MaxZPosition = monsterBirthPosition.transform.position.z;
 			}
 		}
 		// The player position comes from OnEnable, so OnEnable must run before this. If no spawn
