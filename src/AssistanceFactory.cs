@@ -75,10 +75,10 @@ public class AssistanceFactory : MonoBehaviour
         // Unknown names leave this null, so no pickup, sound or hint follows.
         if(assistanceObj != null)
         {
-            Vector3 p = createPosition;
+            Vector3 spawnPosition = createPosition;
             // Pickups appear 2 units above the given spot, in the prefab's own rotation.
-            p.y+=2;
-            GameObject newObj = (GameObject)Spawner.Spawn(assistanceObj, p, assistanceObj.transform.rotation);
+            spawnPosition.y+=2;
+            GameObject newObj = Spawner.Spawn(assistanceObj, spawnPosition, assistanceObj.transform.rotation);
             GameState.sSoundPlayer.PlayShortSound(GameState.sSoundPlayer.mAdvGunAppear, 2F);
             GameState.sHelpShower.ShowHelp(Constants.SHOW_EQUIP_GUN_HELP);
         }

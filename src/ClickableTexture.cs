@@ -194,13 +194,12 @@ public class ClickableTexture
 			testRect = rect;
 		else
 		{
-			Rect newRect = new Rect(
+			testRect = new Rect(
 			rect.xMin - rect.width * (xClickAreaScale - 1.0f) * 0.5f,
 			rect.yMin - rect.height * (yClickAreaScale - 1.0f) * 0.5f,
 
 			rect.width * xClickAreaScale,
 			rect.height * yClickAreaScale);
-			testRect = newRect;
 		}
 
 		return testRect;

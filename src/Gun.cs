@@ -59,7 +59,7 @@ public class Gun : MonoBehaviour
 		
 		if (transform.FindChild("MuzzleFlashContainer").FindChild("MuzzleFlash"))
 		{
-			mMuzzleFlashRender					= (Renderer)transform.FindChild("MuzzleFlashContainer").FindChild("MuzzleFlash").renderer;
+			mMuzzleFlashRender					= transform.FindChild("MuzzleFlashContainer").FindChild("MuzzleFlash").renderer;
 			if (mMuzzleFlashRender)
 			{
 				mMuzzleFlashRender.enabled		= false;
@@ -321,9 +321,9 @@ public class Gun : MonoBehaviour
 			}
 			else
 			{
-				Vector3 normal		 = hit.point - mShootPoint.position;
+				Vector3 shootDirection = hit.point - mShootPoint.position;
 				// This second ray is limited to 200 units and uses no layer mask.
-				if (Physics.Raycast(mShootPoint.position, normal.normalized, out hit, 200))
+				if (Physics.Raycast(mShootPoint.position, shootDirection.normalized, out hit, 200))
 	  	   	   	{
 	  	   	   	 	return hit;
 				}
@@ -345,8 +345,8 @@ public class Gun : MonoBehaviour
 		
 		// The bullet is aimed from the gun's own position toward the hit point but spawns at the
 		// muzzle.
-		Vector3 hitPoint	 = hitInput.point - transform.position;
-		hitRotation = Quaternion.LookRotation(hitPoint);
+		Vector3 hitDirection = hitInput.point - transform.position;
+		hitRotation = Quaternion.LookRotation(hitDirection);
 		Spawner.Spawn(mBulletPrefab,mShootPoint.position, hitRotation, true);
 
 	}

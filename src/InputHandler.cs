@@ -118,9 +118,9 @@ public class InputHandler : MonoBehaviour
      if (Application.platform == RuntimePlatform.Android && Input.touchCount > 0)
      {
          // Only the first touch is handled; other fingers are ignored.
-         Touch mTouch = Input.GetTouch(0);
+         Touch touch = Input.GetTouch(0);
 
-         handleAInput(mTouch.position, (int)mTouch.phase);
+         handleAInput(touch.position, (int)touch.phase);
      }
  }
 

@@ -50,7 +50,7 @@ public class MissContainer : MonoBehaviour
 	{
 		GameObject freeMiss = GetFreeMiss();
 		// When the pool is exhausted the miss is silently not shown.
-		if ((UnityEngine.Object)freeMiss != (UnityEngine.Object)null)
+		if (freeMiss != null)
 		{
 			freeMiss.transform.position = position;
 			freeMiss.SetActiveRecursively(true);
@@ -61,14 +61,14 @@ public class MissContainer : MonoBehaviour
 	{
 		// Random point in the left quarter of the UI camera viewport, kept off the very edge.
 		float x = UnityEngine.Random.Range(0.05f, 0.3f);
-		float y = UnityEngine.Random.Range((float)0, 1f);
-		Vector3 vector = GameState.sUICamera.ViewportToWorldPoint(new Vector3(x, y, (float)0));
+		float y = UnityEngine.Random.Range(0, 1f);
+		Vector3 missPosition = GameState.sUICamera.ViewportToWorldPoint(new Vector3(x, y, 0));
 		// Z is flattened so the marker sits on the UI plane.
-		vector.z = 0;
+		missPosition.z = 0;
 		GameObject freeMiss = GetFreeMiss();
-		if ((UnityEngine.Object)freeMiss != (UnityEngine.Object)null)
+		if (freeMiss != null)
 		{
-			freeMiss.transform.position = vector;
+			freeMiss.transform.position = missPosition;
 			freeMiss.SetActiveRecursively(true);
 		}
 	}
@@ -76,13 +76,13 @@ public class MissContainer : MonoBehaviour
 	public virtual void ShowMissOnRight()
 	{
 		float x = UnityEngine.Random.Range(0.7f, 0.95f);
-		float y = UnityEngine.Random.Range((float)0, 1f);
-		Vector3 vector = GameState.sUICamera.ViewportToWorldPoint(new Vector3(x, y, (float)0));
-		vector.z = 0;
+		float y = UnityEngine.Random.Range(0, 1f);
+		Vector3 missPosition = GameState.sUICamera.ViewportToWorldPoint(new Vector3(x, y, 0));
+		missPosition.z = 0;
 		GameObject freeMiss = GetFreeMiss();
-		if ((UnityEngine.Object)freeMiss != (UnityEngine.Object)null)
+		if (freeMiss != null)
 		{
-			freeMiss.transform.position = vector;
+			freeMiss.transform.position = missPosition;
 			freeMiss.SetActiveRecursively(true);
 		}
 	}

@@ -324,7 +324,7 @@ public class Monster : MonoBehaviour {
 		if(mIsDead) yield break;
 		
 		UnFreezePosition();
-		CrossFadeAnimation(2);
+		CrossFadeAnimation(MonsterAnimationScript.ANIMATION_MOVE);
 
 		position.y = mTransform.position.y;
 		Vector3 direction = position - mTransform.position;
@@ -337,24 +337,24 @@ public class Monster : MonoBehaviour {
 		if(mIsDead) yield break;
 		
 		UnFreezePosition();
-		CrossFadeAnimation(2);
+		CrossFadeAnimation(MonsterAnimationScript.ANIMATION_MOVE);
 		Vector3 direction = mTransform.TransformDirection(Vector3.forward);
 		
 		PushTheMonster(direction);
 
-		yield return new WaitForSeconds(GetAnimationLength(2));
+		yield return new WaitForSeconds(GetAnimationLength(MonsterAnimationScript.ANIMATION_MOVE));
 	}
 
 	public virtual IEnumerator MoveBackward(){
 		if(mIsDead) yield break;
 		
 		UnFreezePosition();
-		CrossFadeAnimation(2);
+		CrossFadeAnimation(MonsterAnimationScript.ANIMATION_MOVE);
 		Vector3 direction = mTransform.TransformDirection(Vector3.forward * -1);
 		
 		PushTheMonster(direction);
 		
-		yield return new WaitForSeconds(GetAnimationLength(2));
+		yield return new WaitForSeconds(GetAnimationLength(MonsterAnimationScript.ANIMATION_MOVE));
 	}
 
 	public virtual IEnumerator MoveBackwardWithoutAnim(Vector3 position) {
@@ -384,12 +384,9 @@ public class Monster : MonoBehaviour {
 		// Follows every waypoint sharing the tag of the nearest Waypoint1..6 object. A null result
 		// means no waypoint phase.
 		if(wp != null){
-			string wpName = wp.tag;
-			GameObject[] allWaypoints = null;
-			
-			allWaypoints = GameObject.FindGameObjectsWithTag(wpName);
-			ArrayList wpList = new ArrayList(allWaypoints);
-			return wpList;
+			string wpTag = wp.tag;
+			GameObject[] allWaypoints = GameObject.FindGameObjectsWithTag(wpTag);
+			return new ArrayList(allWaypoints);
 		} else{
 			return null;
 		}
@@ -418,12 +415,12 @@ public class Monster : MonoBehaviour {
 		return waypoints;
 	}
 
-	public virtual GameObject FindClosestGameObjectIn2D(Vector3 pos, ArrayList obj)
+	public virtual GameObject FindClosestGameObjectIn2D(Vector3 pos, ArrayList gameObjects)
 	{
 		float distance = Mathf.Infinity;
 		GameObject closest = null;
 
-		foreach (GameObject go in obj)
+		foreach (GameObject go in gameObjects)
 		{
 			float curDistance = Vector2.Distance( new Vector2( go.transform.position.x, go.transform.position.z ), new Vector2( pos.x, pos.z ));
 
@@ -439,8 +436,7 @@ public class Monster : MonoBehaviour {
 
 	public virtual GameObject FindClosestWPStartPosition(Vector3 pos)
 	{
-		GameObject[] allGO = null;
-		allGO = GameObject.FindGameObjectsWithTag("WayPointStartPosition");
+		GameObject[] allGO = GameObject.FindGameObjectsWithTag("WayPointStartPosition");
 		ArrayList wpSP = new ArrayList(allGO);
 		return FindClosestGameObjectIn2D(mTransform.position, wpSP);
 	}
@@ -453,10 +449,9 @@ public class Monster : MonoBehaviour {
 
 		if(mIsDead) yield break;
 		
-		float animLength;
-		animLength = GetAnimationLength(0);
+		float animLength = GetAnimationLength(MonsterAnimationScript.ANIMATION_ATTACK);
 
-		CrossFadeAnimation(0);
+		CrossFadeAnimation(MonsterAnimationScript.ANIMATION_ATTACK);
 		
 		mIsAttacking = true;
 		// Damage lands at 45% of the attack clip and the attack flag clears at 85%. For a 2 s clip
@@ -472,7 +467,7 @@ public class Monster : MonoBehaviour {
 		mIsAttacking = false;
 		
 		if(!mIsDead){
-			CrossFadeAnimation(3);
+			CrossFadeAnimation(MonsterAnimationScript.ANIMATION_STANDBY);
 			yield return new WaitForSeconds(mRealAttackWaitTime);
 		}
 	}
@@ -485,8 +480,8 @@ public class Monster : MonoBehaviour {
 	public virtual IEnumerator StandBy()
 	{
 		FreezePosition();
-		CrossFadeAnimation(3);
-		yield return new WaitForSeconds(GetAnimationLength(3) * 0.8f);
+		CrossFadeAnimation(MonsterAnimationScript.ANIMATION_STANDBY);
+		yield return new WaitForSeconds(GetAnimationLength(MonsterAnimationScript.ANIMATION_STANDBY) * 0.8f);
 	}
 	
 	public virtual IEnumerator DoDamage()	{
@@ -561,10 +556,10 @@ public class Monster : MonoBehaviour {
 	public virtual void RotateAlmostTowardsTarget()
 	{	
 		Vector3 direction = mTarget.transform.position - mTransform.position;
-		Vector2 az = new Vector2(mTransform.forward.x, mTransform.forward.z);
-		Vector2 a = new Vector2(direction.x, direction.z);
+		Vector2 forward2D = new Vector2(mTransform.forward.x, mTransform.forward.z);
+		Vector2 direction2D = new Vector2(direction.x, direction.z);
 		
-		float angle = CommonFunctions.GetAngle2D(az, a);
+		float angle = CommonFunctions.GetAngle2D(forward2D, direction2D);
 
 		int sign = -1;
 		// Within 5 degrees either side, the turn side is random. Random.Range on ints excludes the
@@ -583,20 +578,20 @@ public class Monster : MonoBehaviour {
 				sign = -1;
 		}
 		
-		int right = Random.Range(60, 90);
-		mTransform.Rotate(new Vector3(0, sign * right, 0));
+		int turnAngle = Random.Range(60, 90);
+		mTransform.Rotate(new Vector3(0, sign * turnAngle, 0));
 	}
 	
 	public virtual void RotateRectAngle()
 	{
 		int random = Random.Range(0, 2);
-		int flag = 0;
+		int sign = 0;
 		if(random == 0)
-			flag = -1;
+			sign = -1;
 		else
-			flag = 1;
+			sign = 1;
 		
-		mTransform.Rotate(new Vector3(0, flag * 130, 0));
+		mTransform.Rotate(new Vector3(0, sign * 130, 0));
 	}
 
 	public virtual IEnumerator FreezeEffect(){
@@ -685,14 +680,14 @@ public class Monster : MonoBehaviour {
 			return;
 
 		int random = Random.Range(0,2);
-		GameObject target = null;
+		GameObject penXuePrefab = null;
 		if(random == 0)
-			target = mPenXue1;
+			penXuePrefab = mPenXue1;
 		else
-			target = mPenXue2;
+			penXuePrefab = mPenXue2;
 		
 		float size = Random.Range(0.6f,0.9f);
-		mPenXue = Spawner.Spawn(target.gameObject, 
+		mPenXue = Spawner.Spawn(penXuePrefab.gameObject, 
 		                        position, 
 		                        Quaternion.Euler(0, 0, 0),
 		                        true);
@@ -753,7 +748,7 @@ public class Monster : MonoBehaviour {
 		// The reward is paid at once, before the death animation.
 		GameState.UpdatePlayerMoney(mMoney);
 		
-		CrossFadeAnimation(1);
+		CrossFadeAnimation(MonsterAnimationScript.ANIMATION_DEAD);
 		if(GameState.sCurrentGunName == "Gun_9" && ((LighteningGun)GameState.sCurrentGunObj.GetComponent(typeof(LighteningGun))).ShouldExplode())
 			LighteningExplode();
 		
@@ -776,7 +771,7 @@ public class Monster : MonoBehaviour {
 			if(mMonsterHeadCollider)
 				mMonsterHeadCollider.enabled = false;
 
-			yield return new WaitForSeconds(GetAnimationLength(1));
+			yield return new WaitForSeconds(GetAnimationLength(MonsterAnimationScript.ANIMATION_DEAD));
 
 			DieBottomHalf();
 		}
@@ -827,9 +822,9 @@ public class Monster : MonoBehaviour {
 		}
 	}
 
-	public virtual bool WhetherStillFollowWP(ArrayList mWaypointAL)
+	public virtual bool WhetherStillFollowWP(ArrayList waypoints)
 	{
-		return (mWaypointAL != null && mWaypointAL.Count != 0);
+		return (waypoints != null && waypoints.Count != 0);
 	}
 
 	public virtual Vector3 GetPosition3D(){
@@ -854,21 +849,21 @@ public class Monster : MonoBehaviour {
 			mMonsterAnimationScript.ChangeAnimation(animType);
 		}
 		else{
-			if(animType == 0){
+			if(animType == MonsterAnimationScript.ANIMATION_ATTACK){
 				if(animation["closeAttack"])
 					animation.CrossFade("closeAttack", 0.01f, PlayMode.StopSameLayer);
 				else if(animation["attack"])
 					animation.CrossFade("attack", 0.01f, PlayMode.StopSameLayer);		
 			}
-			else if(animType == 1){
+			else if(animType == MonsterAnimationScript.ANIMATION_DEAD){
 				// ClampForever holds the last death frame until the object is recycled.
 				animation["dead"].wrapMode = WrapMode.ClampForever;
 				animation.CrossFade("dead");
 			}
-			else if(animType == 2){
+			else if(animType == MonsterAnimationScript.ANIMATION_MOVE){
 				animation.CrossFade("move", 0.01f, PlayMode.StopSameLayer);
 			}
-			else if(animType == 3){
+			else if(animType == MonsterAnimationScript.ANIMATION_STANDBY){
 				animation.CrossFade("standby", 0.01f, PlayMode.StopSameLayer);
 			}
 		}
@@ -881,19 +876,19 @@ public class Monster : MonoBehaviour {
 		}else{
 			// With neither closeAttack nor attack present, the length stays 0 and attack waits
 			// take no time.
-			if(animType == 0){
+			if(animType == MonsterAnimationScript.ANIMATION_ATTACK){
 				if(animation["closeAttack"])
 					time = animation["closeAttack"].length;
 				else if(animation["attack"])
 					time = animation["attack"].length;		
 			}
-			else if(animType == 1){
+			else if(animType == MonsterAnimationScript.ANIMATION_DEAD){
 				time = animation["dead"].length;
 			}
-			else if(animType == 2){
+			else if(animType == MonsterAnimationScript.ANIMATION_MOVE){
 				time = animation["move"].length;
 			}
-			else if(animType == 3){
+			else if(animType == MonsterAnimationScript.ANIMATION_STANDBY){
 				time = animation["standby"].length;
 			}
 		}

@@ -130,7 +130,7 @@ public class PlayerRotation : MonoBehaviour
         // Mouse events are turned into touch phase numbers so that one code path handles both
         // platforms.
         int touchPhase = CommonFunctions.WindowsPhaseToTouchPhase((int)Event.current.type);
-        Vector2 position = (Vector2)Input.mousePosition;
+        Vector2 position = Input.mousePosition;
 
         RotateControl(position, touchPhase);
     }
@@ -157,21 +157,21 @@ public class PlayerRotation : MonoBehaviour
 		{
 			thisNotButtonPosition = position;
 			
-			float xMovementInDegrees = thisNotButtonPosition.x - lastNotButtonPosition.x;
-			float yMovementInDegrees = thisNotButtonPosition.y - lastNotButtonPosition.y;
+			float xMovementInPixels = thisNotButtonPosition.x - lastNotButtonPosition.x;
+			float yMovementInPixels = thisNotButtonPosition.y - lastNotButtonPosition.y;
 			
 			// This value is computed and never read.
-			float realMovement = Mathf.Max(Mathf.Abs(xMovementInDegrees * Time.deltaTime), Mathf.Abs(yMovementInDegrees * Time.deltaTime));
+			float realMovement = Mathf.Max(Mathf.Abs(xMovementInPixels * Time.deltaTime), Mathf.Abs(yMovementInPixels * Time.deltaTime));
 			
 			mSpeedFactor = 1;
 			
 			
 			// moveThreadHold is 0, so every Moved event passes this test, including a zero delta.
-			if (Mathf.Abs(xMovementInDegrees) >= moveThreadHold)
+			if (Mathf.Abs(xMovementInPixels) >= moveThreadHold)
 			{
 				// Pixels to degrees: a 50-pixel drag at 0.2 gives 10 degrees. The value does not
 				// depend on frame time.
-				rotationSpeed.x = xMovementInDegrees * rotationSpeedX * mSpeedFactor;
+				rotationSpeed.x = xMovementInPixels * rotationSpeedX * mSpeedFactor;
 				
 				// The body only yaws while the hand is back at its original angle; otherwise the
 				// hand takes the whole drag.
@@ -188,7 +188,7 @@ public class PlayerRotation : MonoBehaviour
 						// The step would cross the limit, so snap exactly to the limit instead.
 						// eulerAngles.y is in 0..360, so an angle of -10 reads as 350.
 						float delta = 0;
-						if ((mTransform.rotation.eulerAngles.y < mMaxYAngle) && (xMovementInDegrees > 0))
+						if ((mTransform.rotation.eulerAngles.y < mMaxYAngle) && (xMovementInPixels > 0))
 						{
 							if (mTransform.rotation.eulerAngles.y <= mMaxYAngle)
 								delta = mMaxYAngle - mTransform.rotation.eulerAngles.y;
@@ -200,7 +200,7 @@ public class PlayerRotation : MonoBehaviour
 							mTransform.Rotate(0, delta, 0);
 							mRadar.transform.RotateAround(mPivot.position,Vector3.forward,- delta);
 						}
-						else if ((mTransform.rotation.eulerAngles.y > mMinYAngle) && (xMovementInDegrees < 0))
+						else if ((mTransform.rotation.eulerAngles.y > mMinYAngle) && (xMovementInPixels < 0))
 						{
 							if (mTransform.rotation.eulerAngles.y <= mMaxYAngle)
 								delta = mMinYAngle - mTransform.rotation.eulerAngles.y;
@@ -220,10 +220,10 @@ public class PlayerRotation : MonoBehaviour
 				
 			}
 			
-			if (Mathf.Abs(yMovementInDegrees) >= moveThreadHold)
+			if (Mathf.Abs(yMovementInPixels) >= moveThreadHold)
 			{
 				// drag vertical
-				rotationSpeed.y = yMovementInDegrees * rotationSpeedY * mSpeedFactor;
+				rotationSpeed.y = yMovementInPixels * rotationSpeedY * mSpeedFactor;
 				
 				// Pitch is inverted: dragging up (positive y) tilts the camera by a negative x
 				// rotation.

@@ -29,10 +29,8 @@ public class PlayerWeapons : MonoBehaviour
 	public void Start()
 	{
 		time = Time.time; // actually this variable usage can be avoided.
-		GUITexture[] array;
-
-		array = (GUITexture[])GameObject.FindObjectsOfType(typeof(GUITexture));
-		guiTextureAL = new System.Collections.ArrayList(array);
+		GUITexture[] guiTextures = (GUITexture[])GameObject.FindObjectsOfType(typeof(GUITexture));
+		guiTextureAL = new System.Collections.ArrayList(guiTextures);
 
 		StartCoroutine(SelectWeapon("None"));
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class ShortGun : Gun
 {
-	private static float SHOT_GUN_RADIUS = (float)Screen.width * 0.1f;
+	private static float SHOT_GUN_RADIUS = Screen.width * 0.1f;
 
 	private int mAmount;
 
@@ -21,13 +21,13 @@ public class ShortGun : Gun
 
 	public override void CreateHits()
 	{
-		RaycastHit hit = default(RaycastHit);
-		Ray ray = default(Ray);
+		RaycastHit hit;
+		Ray ray;
 		// Ten pellets land within 5% of the screen width around the aim star, each hitting
 		// independently. With damage at 0.4, all ten hitting give four times one shot.
 		for (int i = 0; i < 10; i++)
 		{
-			float length = UnityEngine.Random.Range(0f, 0.05f) * (float)Screen.width;
+			float length = UnityEngine.Random.Range(0f, 0.05f) * Screen.width;
 			float angle = UnityEngine.Random.Range(0f, (float)Math.PI * 2f);
 			float x = length * Mathf.Sin(angle);
 			float y = length * Mathf.Cos(angle);

@@ -80,29 +80,26 @@ public class UIUnderBossEffectAttack : MonoBehaviour
 	public virtual Vector3 FindDrawPlayerFaintedPosition()
 	{
 		Vector3 NoContainerPosition = default(Vector3);
-		bool Show = true;
-		Transform NowTransform = null;
 		// This path is searched each time it is called, so the marker follows whichever gun is
 		// currently shown.
-		NowTransform = GameObject.FindWithTag("Player").transform.FindChild("Camera1").transform.FindChild("HandContainer").transform.FindChild("Hand").transform;
-		for (int i = 0; i < NowTransform.childCount; i++)
+		Transform HandTransform = GameObject.FindWithTag("Player").transform.FindChild("Camera1").transform.FindChild("HandContainer").transform.FindChild("Hand").transform;
+		for (int i = 0; i < HandTransform.childCount; i++)
 		{
-			if (!(NowTransform.GetChild(i).gameObject.name.Contains("Gun")))
+			if (!(HandTransform.GetChild(i).gameObject.name.Contains("Gun")))
 			{
 				continue;
 			}
 			// Only the gun object that is currently active is used; inactive guns are skipped.
-			if (NowTransform.GetChild(i).gameObject.active != Show)
+			if (!HandTransform.GetChild(i).gameObject.active)
 			{
 				continue;
 			}
-			Transform GunTransform = NowTransform.GetChild(i).transform;
+			Transform GunTransform = HandTransform.GetChild(i).transform;
 			for (int j = 0; j < GunTransform.childCount; j++)
 			{
 				if (GunTransform.GetChild(j).gameObject.name.Contains("MuzzleFlashContainer"))
 				{
-					Vector3 ContainerPosition = GunTransform.GetChild(j).transform.position;
-					return ContainerPosition;
+					return GunTransform.GetChild(j).transform.position;
 				}
 			}
 		}
