@@ -36,7 +36,7 @@ public class DefaultGun : Gun
 
 	public override void CreateHits()
 	{
-		RaycastHit hit = default(RaycastHit);
+		RaycastHit hit;
 		// One shot goes straight at the aim star. Two shots sit left and right of it.
 		if (mMultiShots == 1)
 		{

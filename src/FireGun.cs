@@ -16,8 +16,8 @@ public class FireGun : ContinuousAttackGun
 
 	public override void CreateHits()
 	{
-		RaycastHit hit = default(RaycastHit);
-		Ray ray = default(Ray);
+		RaycastHit hit;
+		Ray ray;
 		// Ten random rays fall within 13% of the screen width around the aim star, each reaching
 		// 30 units. Each ray that hits applies damage, with no bullet or sparks.
 		for (int i = 0; i < 10; i++)

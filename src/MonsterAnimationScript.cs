@@ -23,14 +23,13 @@ public class MonsterAnimationScript : MonoBehaviour {
     protected bool stopAnimation;
 
     /// <summary>
-    /// Boxed copies of the current clip's grid, set by ResetAnimationParams and unboxed with
-    /// Convert.ToInt32 on every Update.
+    /// The current clip's grid, set by ResetAnimationParams and read on every Update.
     /// </summary>
-    private object colCount;
+    private int colCount;
 
-    private object rowCount;
+    private int rowCount;
 
-    private object totalCells;
+    private int totalCells;
 
     private Vector2 mOffset;
     //通用動畫
@@ -80,7 +79,7 @@ public class MonsterAnimationScript : MonoBehaviour {
     /// </summary>
     public virtual  void Update()
     {
-        UpdateAnimation(System.Convert.ToInt32(colCount), System.Convert.ToInt32(rowCount), System.Convert.ToInt32(totalCells));
+        UpdateAnimation(colCount, rowCount, totalCells);
     }
 
     /// <summary>

@@ -119,8 +119,8 @@ public class PicNumShower
 		}
 		int digitIdx = 0;
 		int digit = 0;
-		Rect position = default(Rect);
-		Rect texCoords = default(Rect);
+		Rect position;
+		Rect texCoords;
 		rest = number;
 		// All branches draw from the lowest digit outwards, right to left; texture x is digit/10
 		// in the strip.
