@@ -113,7 +113,7 @@ public class GameState : MonoBehaviour
 	public static int sLastUI;
 
 	[System.NonSerialized]
-	private static bool mHasInitialized=false;
+	private static bool sHasInitialized=false;
 
 	[System.NonSerialized]
 	public static Vector2 sAimStarPosition;

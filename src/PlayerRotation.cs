@@ -32,7 +32,7 @@ public class PlayerRotation : MonoBehaviour
 	private HandRotation mHandRotation;
 
 	[System.NonSerializedAttribute]
-	private static Transform mRadar;
+	private static Transform sRadar;
 
 	private Transform mPivot;
 
@@ -55,10 +55,10 @@ public class PlayerRotation : MonoBehaviour
 
 		
 		mPivot = GameObject.FindGameObjectWithTag("UIPanel").transform.FindChild("MapBGContainer/MapPlayerPosition");
-		mRadar = GameObject.FindGameObjectWithTag("UIPanel").transform.FindChild("MapBGContainer/RadarContainer");
+		sRadar = GameObject.FindGameObjectWithTag("UIPanel").transform.FindChild("MapBGContainer/RadarContainer");
 		// Start the radar opposite to the player's current yaw, so a later turn of +d on the body
 		// is matched by -d on the radar and the map stays aligned.
-		mRadar.transform.RotateAround(mPivot.position,Vector3.forward,-GetCurrentRotationY());
+		sRadar.transform.RotateAround(mPivot.position,Vector3.forward,-GetCurrentRotationY());
 		
 		
 		
@@ -180,7 +180,7 @@ public class PlayerRotation : MonoBehaviour
 					if (WhetherRotate(mTransform.rotation.eulerAngles.y, rotationSpeed.x, mMinYAngle, mMaxYAngle))
 					{
 						mTransform.Rotate(0, rotationSpeed.x, 0);
-						mRadar.transform.RotateAround(mPivot.position,Vector3.forward,- rotationSpeed.x);
+						sRadar.transform.RotateAround(mPivot.position,Vector3.forward,- rotationSpeed.x);
 						
 					}
 					else
@@ -198,7 +198,7 @@ public class PlayerRotation : MonoBehaviour
 							// The radar always turns by the same amount in the opposite direction,
 							// to stay in step with the body.
 							mTransform.Rotate(0, delta, 0);
-							mRadar.transform.RotateAround(mPivot.position,Vector3.forward,- delta);
+							sRadar.transform.RotateAround(mPivot.position,Vector3.forward,- delta);
 						}
 						else if ((mTransform.rotation.eulerAngles.y > mMinYAngle) && (xMovementInPixels < 0))
 						{
@@ -208,7 +208,7 @@ public class PlayerRotation : MonoBehaviour
 								delta = mMinYAngle - (mTransform.rotation.eulerAngles.y - 360);
 							
 							mTransform.Rotate(0, delta, 0);
-							mRadar.transform.RotateAround(mPivot.position,Vector3.forward, - delta);
+							sRadar.transform.RotateAround(mPivot.position,Vector3.forward, - delta);
 						}
 						
 						// Once the body is at a limit, the rest of the drag goes into the hand.
