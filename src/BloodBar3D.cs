@@ -40,9 +40,7 @@ public class BloodBar3D : MonoBehaviour {
             // The bar follows the parent in X and Z and floats mBarPositionY above it.
             Vector3 position = transform.parent.position;
 
-            Vector3 newPosition;
-
-            newPosition = transform.position;
+            Vector3 newPosition = transform.position;
 
             newPosition.x = position.x;
             transform.position = newPosition;
